@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays a short coin animation and sound, then hides it after 1.5 s.
+/// </summary>
+public class GoldAnimationManager : MonoBehaviour {
+    public static GoldAnimationManager Instance;
+
+    GameObject goldPanel;
+    mySpriteAnimation goldAnimation;
+
+    void Awake()
+    {
+        Instance = this;
+
+        goldPanel = GameObject.Find("UI Root").transform.Find("GoldAnimationPanel").gameObject;
+        goldAnimation = goldPanel.transform.Find("GoldAnimation").GetComponent<mySpriteAnimation>();
+    }
+    public void OpenGoldAnimationPanel()
+    {
+        goldPanel.SetActive(true);
+        goldAnimation.Play();
+        AudioSourceManager.Instance.PlayEffectSound("SignIn");
+        // Each call schedules its own close, so calling twice within 1.5 s closes the panel at the
+        // first timer.
+        Invoke("CloseGoldAnimationPanel", 1.5f);
+    }
+
+    private void CloseGoldAnimationPanel()
+    {
+        goldAnimation.ResetToBeginning();
+        goldPanel.SetActive(false);
+    }
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
