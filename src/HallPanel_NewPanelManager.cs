@@ -127,10 +127,9 @@ public class HallPanel_NewPanelManager : MonoBehaviour
         fastPlayButton = hallPanel.transform.FindChild("FastPlay").gameObject;
         UIEventListener.Get(fastPlayButton).onClick += FastPlayButtonClick;
 
-        // The labels are matched to buttons as named here: middleLabel sits under the private
-        // button and advancedLabel under the one-arm button.
+        // advancedLabel sits under the one-arm button.
         primaryLabel = classicButton.transform.FindChild("PlayerNum").GetComponent<UILabel>();
-        middleLabel = privateButton.transform.FindChild("PlayerNum").GetComponent<UILabel>();
+        middleLabel = middleButton.transform.FindChild("PlayerNum").GetComponent<UILabel>();
         advancedLabel = one_ArmButton.transform.FindChild("PlayerNum").GetComponent<UILabel>();
 
 
@@ -277,7 +276,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
 
         // Friends are fetched only for Facebook logins. Other logins get a login prompt instead.
-        if (Common.logintype == LogintType.FbLogin)
+        if (Common.logintype == Common.LoginType.FaceBook)
         {
             Common.clickFriendType = 1;
             NetClient.Instance.SendC2GGetFriend();
@@ -462,7 +461,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
             return;
         }
 
-        if (Common.logintype == LogintType.FbLogin)
+        if (Common.logintype == Common.LoginType.FaceBook)
         {
             Debug.Log("设置玩家头像");
             // For Facebook logins, the Facebook icon becomes the main head and is pushed to the

@@ -177,7 +177,7 @@ public class NetClient : MonoBehaviour
     /// <param name="id"></param>
     public void SendSeeCards(int id)
     {
-        myNetWork.SendTable("C2SLookCards", new object[] { "id", id });
+        myNetWork.SendTable("C2SLookCards", new object[] { "itype", id });
         Debug.Log("发送玩家看牌消息：" + id);
     }
 

@@ -97,6 +97,7 @@ public class PKPanelManager : MonoBehaviour {
 		UISpriteAnimation Anima = sprite.gameObject.AddComponent<UISpriteAnimation>();
 		Anima.loop = false;
 		Anima.framesPerSecond = 10;
+		Invoke("EndAnimation", 3f);
 	}
    public void EndAnimation(){
        Invoke("ClosePKPanel",0.8f);

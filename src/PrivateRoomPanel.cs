@@ -20,7 +20,7 @@ public class PrivateRoomPanel : MonoBehaviour {
 	private GameObject previousButton;
 	private GameObject nextButton;
 	private int pageNum;
-	private int maxNum;
+	public int maxNum;
 	private int itemNum = 30;
 	private UILabel noRoomLabel;
 
@@ -165,9 +165,7 @@ public class PrivateRoomPanel : MonoBehaviour {
 	//下一页
 	private void NextButtonOnClick(GameObject go)
 	{		
-		// maxNum/itemNum is integer division, so it is already rounded down before Ceil sees it:
-		// 65 rooms at 30 per page gives 2, not 3.
-		if(maxNum > 0 && pageNum < Mathf.Ceil(maxNum/itemNum))
+		if(maxNum > 0 && pageNum < Mathf.Ceil(maxNum/(float)itemNum))
 		{
 			isNext = true;
 			NetClient.Instance.SendC2SGetAllPwdRoom(pageNum);		
@@ -177,8 +175,7 @@ public class PrivateRoomPanel : MonoBehaviour {
 	//下一页
 	public void ADDPageNum()
 	{
-		// The same rounded-down count is the last page here, so with 65 rooms pageNum stops at 2.
-		if ( pageNum == Mathf.Ceil (maxNum / itemNum))
+		if ( pageNum == Mathf.Ceil (maxNum / (float)itemNum))
 		{
 			return;	
 		}

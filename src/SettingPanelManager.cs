@@ -71,6 +71,7 @@ public class SettingPanelManager : MonoBehaviour {
         englishButton = settingBox.transform.FindChild("EnglishButton").gameObject;
         UIEventListener.Get(englishButton).onClick += EnglishButtonClick;
         indianButton = settingBox.transform.FindChild("IndianButton").gameObject;
+        UIEventListener.Get(indianButton).onClick += IndianButtonClick;
         logoutButton = settingBox.transform.FindChild("LogoutButton").gameObject;
         UIEventListener.Get(logoutButton).onClick += LogoutButtonClick;
         rateUsButton = settingBox.transform.FindChild("RateUsButton").gameObject;
