@@ -282,7 +282,7 @@ public class MyNetWork : NetBase
             int iNov3 = args[TConst.Param.num3].AsInt();
         }
 
-        else if (sProName == TConst.Proc.C2SSendNotify)
+        else if (sProName == TConst.Proc.C2GSendNotify)
 		{
 		}
 		else if (sProName == TConst.Proc.C2GGetSignInfo)
@@ -538,7 +538,7 @@ public class MyNetWork : NetBase
 			}
 			else if (iOnline == 1)
 			{
-				Common.isChangeRoom = 3;
+				Common.isChangeRoom = 0;
 			}
 		}
 		else if (sProName == TConst.Proc.C2SInviteFriendRoom)             //服务器发送对应协议
@@ -609,7 +609,7 @@ public class MyNetWork : NetBase
 		{
 			int iResult = args[TConst.Param.result].AsInt();
 			// Any result of zero or less returns to the main scene, and the code is kept in
-			// createRoomWrong (-1→3, -2→4, -3→5) for display there.
+			// createRoomWrong (-1→5, -2→4, -3→3) for display there.
 			if (iResult <= 0)   //1表示成功  小于0为失败   iResult -1.房间不存在 -2 未携带密码 -3 密码错误
 			{
 				Common.isChangeRoom = 0;
@@ -617,7 +617,7 @@ public class MyNetWork : NetBase
 				SceneManager.LoadScene(TConst.Scene.LoadingScene);
 				if (iResult == -1)
 				{
-					Common.createRoomWrong = 3;
+					Common.createRoomWrong = 5;
 				}
 				else if (iResult == -2)
 				{
@@ -625,7 +625,7 @@ public class MyNetWork : NetBase
 				}
 				else if (iResult == -3)
 				{
-					Common.createRoomWrong = 5;
+					Common.createRoomWrong = 3;
 				}
 
 			}
@@ -656,6 +656,7 @@ public class MyNetWork : NetBase
 			}
 			int maxNum = args[TConst.Param.maxnum].AsInt();
 			PlayerData.Instance.PrivateRoomInfoList.Clear();
+			PrivateRoomPanel.instance.maxNum = maxNum;
 			// A page is counted only when it holds rooms and maxNum is non-zero, so an empty page
 			// leaves the page number alone.
 			if (nCount > 0 && maxNum != 0)
@@ -1571,7 +1572,7 @@ public class MyNetWork : NetBase
 				}
 				else
 				{
-					PlayerInfoControl infoControl = ZhaJinHuaPanelManager.Instance.SelectPlayerInfoByID(pid);
+					PlayerInfoShow infoControl = ZhaJinHuaPanelManager.Instance.SelectPlayerInfoByID(pid);
 					if (infoControl != null)//其他玩家临时金币变化
 					{
 						ZhaJinHuaPanelManager.Instance.SelectPlayerInfoByID(pid).UpdatePlayerInfo_Game_Chip(lVal);

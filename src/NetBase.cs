@@ -139,7 +139,10 @@ public class NetBase
     {
         // The call returns 0 when the peer closes the connection. In that case nothing is parsed,
         // but another receive is still posted below.
-        int recvBytes = mSocket.EndReceive(ar);
+        // Once CloseSocket has run, the pending receive ends with an exception; the read loop ends
+        // there instead of taking the program down from the socket's thread.
+        int recvBytes;
+        try { recvBytes = mSocket.EndReceive(ar); } catch (Exception) { return; }
 
         if (recvBytes > 0)
         {

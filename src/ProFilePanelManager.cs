@@ -199,7 +199,7 @@ public class ProFilePanelManager : MonoBehaviour {
 		// playerid 0 means no player is loaded, so nothing is sent.
 		if (playerid != 0)
 		{
-			if(Common.logintype == Common.LoginType.FB)
+			if(Common.logintype == Common.LoginType.FaceBook)
 			{
 				NetClient.Instance.SendC2SAddFriend(playerid);
 			}

@@ -121,7 +121,7 @@ public class RankPanelManager : MonoBehaviour {
 	private void GetChipsLabelOnClick(GameObject go)
 	{
 		AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
-		if (Common.logintype == Common.LoginType.FB) 
+		if (Common.logintype == Common.LoginType.FaceBook) 
 		{
 			TweenPosition.Begin (buttonShow, 0.06f, new Vector3 (go.transform.localPosition.x, 0, 0));
 			rankType = 2;

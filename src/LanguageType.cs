@@ -1,0 +1,8 @@
+/// <summary>
+/// 界面语言
+/// </summary>
+public enum LanguageType
+{
+    English,
+    Indian          //印地语
+}
