@@ -11,17 +11,10 @@ public class Util
     }
 
     /// <summary>
-    /// 打印协议内容：字符串和整数打印其值，表和数组只打印条数（SpObject不提供键的遍历）
+    /// 打印协议内容
     /// </summary>
     public static void DumpObject(SpObject obj)
     {
-        if (obj.AsTable() != null)
-        {
-            Debug.Log("SpObject: " + obj.Count + " items");
-        }
-        else
-        {
-            Debug.Log("SpObject: " + (obj.AsString() ?? obj.AsLong().ToString()));
-        }
+        Debug.Log("SpObject: " + obj);
     }
 }

@@ -31,6 +31,7 @@ namespace GameServer
             game = new TcpListener(IPAddress.Loopback, gamePort);
             http = new TcpListener(IPAddress.Loopback, httpPort);
             Accounts.Reset();
+            Tables.Reset();
         }
 
         public void Start()

@@ -19,6 +19,11 @@ namespace GameServer
         internal static long Jackpot = 500000;
         internal static readonly List<SpObject> Records = new List<SpObject>();
 
+        internal static void Reset()
+        {
+            lock (all) all.Clear();
+        }
+
         public static bool Handles(string proto)
         {
             return Array.IndexOf(Protos, proto) >= 0;
@@ -47,7 +52,7 @@ namespace GameServer
                     string name = req["name"].AsString() ?? "", pwd = req["pwd"].AsString() ?? "";
                     if (name.Trim() == "" || pwd.Trim() == "")
                         return Table.Obj("roomid", 0);
-                    return Table.Obj("roomid", New(req["roomlv"].AsInt(), name.Length > 24 ? name.Substring(0, 24) : name, pwd).Id);
+                    return Table.Obj("roomid", New(req["roomlv"].AsInt(), name.Length > 12 ? name.Substring(0, 12) : name, pwd).Id);
                 case "C2SFindRoom":
                     t = Find(req["roomid"].AsInt(), true);
                     return t == null ? Table.Obj("roomid", 0) : Table.Obj("roomid", t.Id, "name", t.Name, "basegold", t.Base);
@@ -114,7 +119,10 @@ namespace GameServer
 
         static bool Join(Session s, Table t)
         {
-            if (s.TableState != null)
+            Seat me = s.TableState as Seat;
+            if (me != null && me.Table == t)
+                return true;
+            if (me != null)
                 Leave(s, false);
             lock (t)
             {
@@ -133,12 +141,13 @@ namespace GameServer
             lock (all)
                 foreach (Table t in all.Values)
                     if (t.Pwd != null) rooms.Add(t);
+            rooms.Sort((a, b) => a.Id.CompareTo(b.Id));
             List<object> page = new List<object>();
             int size = 0;
             for (int i = Math.Max(index - 1, 0) * 30; i < rooms.Count && page.Count < 30; i++)
             {
-                size += 24 + Encoding.UTF8.GetByteCount(rooms[i].Name);
-                if (size > 1500)
+                size += 26 + Encoding.UTF8.GetByteCount(rooms[i].Name);
+                if (size > 1950)
                     break;
                 page.Add(Table.Obj("id", rooms[i].Id, "name", rooms[i].Name, "basegold", rooms[i].Base, "roomnum", rooms[i].Count()));
             }
@@ -312,10 +321,11 @@ namespace GameServer
             s.Push("S2CEnterRoom", Enter(p));
             foreach (Seat o in seats)
                 if (o != null && o != p) s.Push("S2CEnterRoom", Enter(o));
-            s.Push("S2CRoomInfo", Obj("state", phase, "round", round, "basegold", stake, "gold", pot, "banker", banker,
+            int shown = phase == 1 ? 0 : phase;     // a newcomer sits out a hand that is getting ready
+            s.Push("S2CRoomInfo", Obj("state", shown, "round", round, "basegold", stake, "gold", pot, "banker", banker,
                 "sell", phase == 3 ? turn : 0, "invite", asker != null ? (object)asker.A.Id : null,
                 "invitee", asked != null ? (object)asked.A.Id : null, "roomid", Pwd != null ? (object)Id : null));
-            s.Push("S2CRoomState", Obj("rState", phase));
+            s.Push("S2CRoomState", Obj("rState", shown));
             lock (Tables.Records)
                 s.Push("S2CRewardInfo", Obj("rewardAll", Math.Min(Tables.Jackpot, int.MaxValue).ToString(), "rewardGet", 0));
             Log(p.A.Name + " sits at seat " + p.Pos);
@@ -410,7 +420,7 @@ namespace GameServer
             All("S2CRoomState", "rState", 1);
             RoomAttr("State", 1);
             Log("get ready");
-            Schedule(3000, Deal);
+            Schedule(5000, Deal);       // the client counts down 5 seconds
         }
 
         void Deal()
@@ -432,7 +442,7 @@ namespace GameServer
             }
             RoomAttr("Gold", pot);
             Log("deal, pot " + pot);
-            Schedule(4000, Play);
+            Schedule(1500 + 900 * Active(), Play);     // the client's dealing animation
         }
 
         void Play()
@@ -636,7 +646,7 @@ namespace GameServer
                     p.S.Push("S2CRewardInfo", Obj("rewardAll", jackpot.ToString(), "rewardGet", p == w ? reward : 0));
             Log(w.A.Name + " wins " + (pot - pot / 10) + (reward > 0 ? ", jackpot " + reward : ""));
             pot = 0;
-            Schedule(5000, Begin);
+            Schedule(4000, Begin);
         }
 
         void BotMove(Seat b)

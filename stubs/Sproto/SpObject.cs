@@ -84,4 +84,17 @@ public class SpObject
     public string AsString() { return mValue as string; }
     public bool AsBoolean() { return AsLong() != 0; }
     public SpObject AsTable() { return mTable != null || mArray != null ? this : null; }
+
+    // The fields as text, for the game's message dump (Util.DumpObject).
+    public override string ToString()
+    {
+        if (mTable != null)
+        {
+            List<string> fields = new List<string>();
+            foreach (var p in mTable) fields.Add(p.Key + " = " + p.Value);
+            return "{ " + string.Join(", ", fields) + " }";
+        }
+        if (mArray != null) return "[ " + string.Join(", ", mArray) + " ]";
+        return mValue is string ? "\"" + mValue + "\"" : mValue == null ? "nil" : mValue.ToString();
+    }
 }
