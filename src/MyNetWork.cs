@@ -259,6 +259,7 @@ public class MyNetWork : NetBase
                     PlayerData.Instance.ActivityList.Add(info);
                 }
                 ActivityPanel_NewManager.Instance.UpdateTaskProgress();       
+                ActivityPanelManager.Instance.AddItemToScrollView();
 
             }
         }

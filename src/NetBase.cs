@@ -137,12 +137,13 @@ public class NetBase
     /// </summary>
     public void Recv(System.IAsyncResult ar)
     {
-        // The call returns 0 when the peer closes the connection. In that case nothing is parsed,
-        // but another receive is still posted below.
+        // The call returns 0 when the peer closes the connection; the read loop ends there, as
+        // another receive would complete at once, again and again, until the stack overflows.
         // Once CloseSocket has run, the pending receive ends with an exception; the read loop ends
         // there instead of taking the program down from the socket's thread.
         int recvBytes;
         try { recvBytes = mSocket.EndReceive(ar); } catch (Exception) { return; }
+        if (recvBytes == 0) return;
 
         if (recvBytes > 0)
         {

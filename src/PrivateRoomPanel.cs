@@ -97,7 +97,9 @@ public class PrivateRoomPanel : MonoBehaviour {
 		privatePanel.SetActive (true);
 
 		pageNum = 1;
-		// Each open starts again from page 1, whatever page was showing at close.
+		// Each open starts again from page 1, whatever page was showing at close; the reply
+		// leaves the page number at 1.
+		isNext = false;
 		NetClient.Instance.SendC2SGetAllPwdRoom(pageNum);
 	}
 
@@ -156,9 +158,8 @@ public class PrivateRoomPanel : MonoBehaviour {
 		if (pageNum > 1) 
 		{
 			isNext = false;
-			// The current page number is sent, not the target page; isNext tells the reply handler
-			// which way to move.
-			NetClient.Instance.SendC2SGetAllPwdRoom (pageNum);		
+			// The page wanted is sent; isNext tells the reply handler which way to move pageNum.
+			NetClient.Instance.SendC2SGetAllPwdRoom (pageNum - 1);		
 		}
     }
 
@@ -168,7 +169,7 @@ public class PrivateRoomPanel : MonoBehaviour {
 		if(maxNum > 0 && pageNum < Mathf.Ceil(maxNum/(float)itemNum))
 		{
 			isNext = true;
-			NetClient.Instance.SendC2SGetAllPwdRoom(pageNum);		
+			NetClient.Instance.SendC2SGetAllPwdRoom(pageNum + 1);		
 		}		
 	}
 

@@ -52,13 +52,17 @@ public static class Scenes
             Add<RankPanelManager>().rankItemPrafab = Prefab<RankItem>();
             Add<FriendPanelManager>().friendItem = Prefab<FriendItem>();
             Add<InvitePanelManager>();
+            foreach (string t in new[] { "ManToggle", "WomanToggle" }) UI("PersonPanel/ChangeSexBox/" + t).AddComponent<UIToggle>().group = 1;
             Add<PersonPanelManager>();
             Add<RedeemPanelManager>();
             Add<PrivateRoomPanel>();
+            UI("CreatOrJoinRoomPanel/CreatRoom/BootAmountLabel").AddComponent<UIPopupList>().value = "100";
             Add<CreatOrJoinRoomPanel>();
             Add<SignInPanelManager>();
             Add<FundPanelManager>();
             Add<LoginTipsPanelManager>();
+            foreach (string p in new[] { "ChoosePanel", "InvitePanel", "PersonPanel", "SignInPanel", "FundPanel" }) UI(p).SetActive(false);     // hidden until opened
+            for (int i = 1; i <= 19; i++) UI("SlotMachinePanel/PositionBox/" + i).transform.localPosition = new Vector3(i * 10, 0, 0);
             Add<SlotMachinePanelManager>();
             Shared();
         });
@@ -84,6 +88,14 @@ public static class Scenes
             Add<ExitRoomPanelManager>();
             Add<AnimationPanelManager>();
             Shared();
+            string[] quick = { "Hello!", "Hurry up!", "Good luck!", "Nice hand!", "Well played!", "Come on!", "Show me!",
+                "Let's play!", "Not again!", "Thank you!", "Wow!", "See you!", "Bye!" };
+            for (int i = 0; i < quick.Length; i++) UI("ChatPanel/Scroll View/Grid/" + i + "/Label").AddComponent<UILabel>().text = quick[i];
+            foreach (string p in new[] { "PKPanel", "ChatPanel", "InfoPanel", "GameTipsPanel", "FundInGamePanel", "JackpotPanel",
+                "ProFilePanel", "TipsLabelPanel", "LoginFBTipsPanel", "InviteFriendPanel", "ExitRoomPanel", "HandlePanel",
+                "StorePanel", "SettingPanel", "RulePanel", "GoldAnimationPanel" })
+                UI(p).SetActive(false);     // hidden until opened
+            foreach (string a in new[] { "Egg", "Fz", "Hc", "Pb", "Rose", "Xhs" }) UI("AnimationPanel/" + a + "Animation").SetActive(false);
         });
     }
 
@@ -93,10 +105,12 @@ public static class Scenes
         Add<SettingPanelManager>();
         Add<StorePanelManager>().buyButtons = Children("StorePanel/ItemBox/Grid", 8);
         Add<CongratsPanelManager>();
+        UI("CongratsPanel").SetActive(false);
         Add<GoldAnimationManager>();
         Add<NoticeBoardPanelManager>();
         Add<RulePanelManager>();
         Add<TipsPanelManager>();
+        UI("TipsPanel").SetActive(false);      // hidden until a tip opens it
         Add<WaitLoadingPanelManager>();
     }
 

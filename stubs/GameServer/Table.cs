@@ -2,6 +2,7 @@
 // and the jackpot. Server seats are 1..5; two stand-in opponents (bots) sit at every table.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Threading;
 
@@ -19,9 +20,18 @@ namespace GameServer
         internal static long Jackpot = 500000;
         internal static readonly List<SpObject> Records = new List<SpObject>();
 
+        /// <summary>A test's fixed hand (three card codes) for an account id, dealt at its next deal.</summary>
+        public static readonly Dictionary<int, int[]> Hands = new Dictionary<int, int[]>();
+
         internal static void Reset()
         {
             lock (all) all.Clear();
+            lock (Hands) Hands.Clear();
+            lock (Records)
+            {
+                Records.Clear();
+                Jackpot = 500000;
+            }
         }
 
         public static bool Handles(string proto)
@@ -36,7 +46,11 @@ namespace GameServer
             switch (proto)
             {
                 case "C2SEnterRoom":
-                    Join(s, New(req["itype"].AsInt(), null, null));
+                    int tier = Math.Clamp(req["itype"].AsInt(), 1, 3);
+                    lock (all)
+                        t = all.Values.FirstOrDefault(x => x.Pwd == null && x.Level == tier && !x.Closed && x.Count() < 5);
+                    if (t == null || !Join(s, t))
+                        Join(s, New(tier, null, null));
                     return Table.Obj("result", 0);
                 case "C2SChangeSeats":
                     int level = me != null ? me.Table.Level : 1;
@@ -194,9 +208,12 @@ namespace GameServer
             Pwd = pwd;
             stake = Base;
             timer = new Timer(Tick);
+            int first = -1;
             for (int i = 0; i < 2; i++)
             {
                 int n = Random.Shared.Next(BotNames.Length);
+                if (n == first) n = (n + 1) % BotNames.Length;
+                first = n;
                 Sit(new Seat { Bot = true, A = new Account { Id = Interlocked.Increment(ref botIds), Name = BotNames[n], Sex = n % 2 + 1, Gold = Base * Random.Shared.Next(50, 400) } }, null);
             }
         }
@@ -427,13 +444,20 @@ namespace GameServer
         {
             phase = 2;
             List<int> deck = Cards.Deck();
+            lock (Tables.Hands)
+                foreach (Seat p in seats)
+                    if (p != null && p.In && Tables.Hands.Remove(p.A.Id, out p.Cards))
+                        deck.RemoveAll(c => Array.IndexOf(p.Cards, c) >= 0);
             All("S2CRoomState", "rState", 2);
             RoomAttr("Basegold", stake);
             foreach (Seat p in seats)
             {
                 if (p == null || !p.In) continue;
-                p.Cards = new int[] { deck[0], deck[1], deck[2] };
-                deck.RemoveRange(0, 3);
+                if (p.Cards == null)
+                {
+                    p.Cards = new int[] { deck[0], deck[1], deck[2] };
+                    deck.RemoveRange(0, 3);
+                }
                 long ante = Math.Min(Base, p.A.Gold);
                 p.A.Gold -= ante;
                 pot += ante;

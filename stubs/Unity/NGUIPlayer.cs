@@ -6,14 +6,15 @@ namespace UnityEngine
 {
     public static partial class EnginePlayer
     {
-        // Fires the object's click handlers; a toggle flips first (one of a group turns on). A disabled
-        // button or collider takes no click.
+        // Fires the object's click handlers; a toggle flips first (one of a group turns on). A button
+        // in its disabled state or a disabled collider takes no click (a switched-off UIButton
+        // component only stops its own colouring).
         public static string Click(string path)
         {
             string missing = Missing(path, out GameObject go);
             if (missing != null) return missing;
             foreach (var button in go.GetComponents<UIButton>())
-                if (!button.enabled || button.state == UIButtonColor.State.Disabled) return "disabled: " + path;
+                if (button.state == UIButtonColor.State.Disabled) return "disabled: " + path;
             foreach (var collider in go.GetComponents<Collider>())
                 if (!collider.enabled) return "disabled: " + path;
             var toggles = go.GetComponents<UIToggle>();
@@ -29,7 +30,9 @@ namespace UnityEngine
         {
             string missing = Missing(path, out GameObject go);
             if (missing != null) return missing;
-            go.GetComponent<UIInput>().value = text;
+            var popups = go.GetComponents<UIPopupList>();
+            if (popups.Length > 0) popups[0].value = text;
+            else go.GetComponent<UIInput>().value = text;
             return "typed " + path + " = " + text;
         }
 

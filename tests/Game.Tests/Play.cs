@@ -86,6 +86,18 @@ public abstract class Play : IDisposable
         Click("UI Root/HallPanel_New/Scroll View/Grid/ClassicButton");
         Until(() => Scene == "GameScene" && PlayerData.Instance.PlayerInfoInRoom.Count >= 3);
     }
+
+    /// <summary>What is printed (standard output and the log, the server's included) while the action runs.</summary>
+    protected static string Printed(Action action)
+    {
+        TextWriter o = Console.Out, e = Console.Error;
+        StringWriter w = new StringWriter();
+        Console.SetOut(TextWriter.Synchronized(w));
+        Console.SetError(Console.Out);
+        try { action(); }
+        finally { Console.SetOut(o); Console.SetError(e); }
+        return w.ToString();
+    }
 }
 
 /// <summary>A second player: the first commit's NetBase on its own socket, keeping what arrives.</summary>
