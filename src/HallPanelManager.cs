@@ -135,6 +135,7 @@ public class HallPanelManager : MonoBehaviour
     private void RedeemButtonClick(GameObject go)
     {
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
+        RedeemPanelManager.Instance.OpenRedeemPanel();
     }
 
     private void MessageButtonClick(GameObject go)

@@ -546,8 +546,8 @@ public class HallPanel_NewPanelManager : MonoBehaviour
         }
         else if(Common.createRoomWrong!=0)
         {
-            // Only codes 3, 4 and 5 have messages. Other non-zero codes show nothing, and the code
-            // is not reset here.
+            // Only codes 3, 4 and 5 have messages. Other non-zero codes show nothing; the code is
+            // cleared so the message shows once.
             switch (Common.createRoomWrong)
             {
                 case 3:
@@ -562,6 +562,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
                 default:
                     break;
             }
+            Common.createRoomWrong = 0;
         }
         // The reward label is filled right away so a reward that can already be claimed shows on
         // load, before any timer update.

@@ -163,6 +163,7 @@ public class LanguageData
         Language_YinDi.Add("SETTING_sound", "yindiyu");
         Language_YinDi.Add("SETTING_vibrate", "yindiyu");
         Language_YinDi.Add("SETTING_logout", "[b]yindiyu");
+        Language_YinDi.Add("SETTING_login", "[b]yindiyu");
         Language_YinDi.Add("SETTING_support", "[b]yindiyu");
         Language_YinDi.Add("SETTING_rate", "[b]yindiyu");
         Language_YinDi.Add("SETTING_policy", "[b]yindiyu");

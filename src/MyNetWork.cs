@@ -1547,6 +1547,7 @@ public class MyNetWork : NetBase
 
                     PlayerData.Instance.GoldNum = lVal;
                     HallPanel_NewPanelManager.Instance.SetPlayerGold();
+                    RedeemPanelManager.Instance.UpdateChipsNum();
 
                     // Outside the game a balance under 1000 opens the relief fund panel on every
                     // own gold change.
@@ -1607,6 +1608,7 @@ public class MyNetWork : NetBase
                     {
                         StorePanelManager.Instance.UpdateChipsNum();
                     }
+                    RedeemPanelManager.Instance.UpdateChipsNum();
                 }
                 else
                 {

@@ -91,7 +91,7 @@ public static class Scenes
             string[] quick = { "Hello!", "Hurry up!", "Good luck!", "Nice hand!", "Well played!", "Come on!", "Show me!",
                 "Let's play!", "Not again!", "Thank you!", "Wow!", "See you!", "Bye!" };
             for (int i = 0; i < quick.Length; i++) UI("ChatPanel/Scroll View/Grid/" + i + "/Label").AddComponent<UILabel>().text = quick[i];
-            foreach (string p in new[] { "PKPanel", "ChatPanel", "InfoPanel", "GameTipsPanel", "FundInGamePanel", "JackpotPanel",
+            foreach (string p in new[] { "ChatPanel", "InfoPanel", "GameTipsPanel", "FundInGamePanel", "JackpotPanel",
                 "ProFilePanel", "TipsLabelPanel", "LoginFBTipsPanel", "InviteFriendPanel", "ExitRoomPanel", "HandlePanel",
                 "StorePanel", "SettingPanel", "RulePanel", "GoldAnimationPanel" })
                 UI(p).SetActive(false);     // hidden until opened

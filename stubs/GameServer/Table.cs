@@ -486,7 +486,7 @@ namespace GameServer
         {
             Seat p = seats[turn];
             if (p.Bot)
-                Schedule(Random.Shared.Next(1000, 1500), () => BotMove(p));
+                Schedule(Random.Shared.Next(800, 1200), () => BotMove(p));
             else
                 Schedule(15000, () => { if (turn == p.Pos) Pack(p); });
         }

@@ -21,6 +21,7 @@ public abstract class Play : IDisposable
 
     protected Play()
     {
+        FreshStatics();
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
         server = new GameServer.Server(0, 0);
         server.Start();
@@ -98,6 +99,17 @@ public abstract class Play : IDisposable
         finally { Console.SetOut(o); Console.SetError(e); }
         return w.ToString();
     }
+
+    /// <summary>The program's static fields back to their first values, as in a new process.</summary>
+    static void FreshStatics()
+    {
+        foreach (KeyValuePair<System.Reflection.FieldInfo, object> f in firstStatics) f.Key.SetValue(null, f.Value);
+    }
+
+    static readonly Dictionary<System.Reflection.FieldInfo, object> firstStatics = typeof(Common).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters)
+        .SelectMany(t => { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic); })
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
 }
 
 /// <summary>A second player: the first commit's NetBase on its own socket, keeping what arrives.</summary>

@@ -118,6 +118,26 @@ public class SocialTests : Play
     }
 
     [Fact]
+    public void J16_FindFriendCodesPickTheirMessages()
+    {
+        FacebookLobby();
+        const string tip = "UI Root/TipsPanel/TipsBox/ContentLabel";
+        Account off = Accounts.ForFacebook("p9", "Off", 1);
+        Click("UI Root/HallPanel_New/FriendButton");
+        Type("UI Root/FriendPanel/SearchBg/SearchLabel", "99999");
+        Click("UI Root/FriendPanel/SearchButton");
+        Until(() => Text(tip) == "You find friend does not exist.");
+        Type("UI Root/FriendPanel/SearchBg/SearchLabel", off.Id.ToString());
+        Click("UI Root/FriendPanel/SearchButton");
+        Until(() => Text(tip) == "Your search friends are not online.");
+        lock (Accounts.Lock)
+            for (int i = 0; i < 15; i++)
+                Accounts.Get(PlayerData.Instance.GameID).Friends.Add(Accounts.ForFacebook("f" + i, "F" + i, 1).Id);
+        Click("UI Root/FriendPanel/SearchButton");
+        Until(() => Text(tip) == "Your friend has reached the upper limit.");
+    }
+
+    [Fact]
     public void J17_PrivateRoomListedFoundJoinedAndCreated()
     {
         Peer owner = LoggedInPeer("p3", "Owner");
@@ -134,6 +154,7 @@ public class SocialTests : Play
         Until(() => Scene == "GameScene" && Text("UI Root/ZhaJinHuaPanel/RoomIDBox/RoomidLabel") == shown, 30);
         Until(() => PlayerData.Instance.PlayerInfoInRoom.Count == 3);
         LeaveTable();
+        Assert.False(Shown("UI Root/TipsPanel"));
 
         Click("UI Root/HallPanel_New/Scroll View/Grid/PrivateButton");
         Click(Rooms + "CreatRoom");
