@@ -102,8 +102,8 @@ public class NetBase
         // they are spread over that many calls.
         if (mMessageList.Count > 0)
         {
-            SpRpcResult result = mMessageList[0];
-            mMessageList.RemoveAt(0);
+            SpRpcResult result;
+            lock (mMessageList) { result = mMessageList[0]; mMessageList.RemoveAt(0); }
 
             switch (result.Op)
             {
@@ -132,8 +132,7 @@ public class NetBase
 
     /// <summary>
     /// This runs on a socket callback thread, not on the Unity main thread. It only decodes frames
-    /// and appends them to mMessageList. Update drains that list, and the list itself has no
-    /// locking.
+    /// and appends them to mMessageList. Update drains that list; both take its lock.
     /// </summary>
     public void Recv(System.IAsyncResult ar)
     {
@@ -187,7 +186,7 @@ public class NetBase
                 SpRpcResult result = mRpc.Dispatch(stm);
                 // Frames are queued in arrival order. Update removes them from the front, so
                 // handlers see them in the order the server sent them.
-                mMessageList.Add(result);
+                lock (mMessageList) mMessageList.Add(result);
 
                 offset += (int)length;
             };

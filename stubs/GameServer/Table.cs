@@ -46,7 +46,7 @@ namespace GameServer
             switch (proto)
             {
                 case "C2SEnterRoom":
-                    int tier = Math.Clamp(req["itype"].AsInt(), 1, 3);
+                    int tier = Math.Clamp(req["itype"].AsInt(), 1, 3);     // a free seat at an open table of the tier, else a new table
                     lock (all)
                         t = all.Values.FirstOrDefault(x => x.Pwd == null && x.Level == tier && !x.Closed && x.Count() < 5);
                     if (t == null || !Join(s, t))

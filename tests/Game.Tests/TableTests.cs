@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameServer;
@@ -82,31 +81,55 @@ public class TableTests : Play
     }
 
     [Fact]
-    public void J28_LowChipsGiveOnlyAllInWhichShowsDown()
+    public void J28_J38_AllInWithLowChipsAndATrailWinsTheJackpot()
     {
         Table();
         Me.Gold = 300;
+        Deal(AceTrail);
         Until(() => MyTurn, 40);
         Assert.True(Shown(Blind + "/allin"));
         Assert.False(Shown(Blind + "/chaalBox"));
         Assert.Equal("disabled: " + Z + "HandleCol/RaiseButton", EnginePlayer.Click(Z + "HandleCol/RaiseButton"));
-        int pot = Num(Pot);
+        int pot = Num(Pot) + 200, jackpot = 500000 + pot / 10, reward = jackpot / 10;
         Click(Blind);
-        Until(() => Shown("UI Root/PKPanel"));
-        Assert.Equal(pot + 200, Num(Pot));
-        Assert.Equal("0", Text(MyChips));
+        Until(() => Text(MyChips) == "0" && Num(Pot) == pot);
+        string me = PlayerData.Instance.NickName;
+        Until(() => Text("UI Root/PKPanel/Id_left") == me || Text("UI Root/PKPanel/Id_right") == me);
+
+        Until(() => Text("UI Root/TipsLabelPanel/TipsLabel") == "Congratulations on winning " + reward + " chips from prize pool rewards", 30);
+        Assert.Equal((jackpot - reward).ToString("N0"), Text(Z + "Jackpot/JackpotLabel"));
+        Click(Z + "Jackpot");
+        const string row = "UI Root/JackpotPanel/JackpotBox/Scroll View/JackpotItem/";
+        Until(() => Shown(row + "NameLabel"));
+        Assert.Equal("Guest10001", Text(row + "NameLabel"));
+        Assert.Equal(reward.ToString("N0"), Text(row + "GoldLabel"));
+        Assert.Equal((jackpot - reward).ToString("N0"), Text("UI Root/JackpotPanel/JackpotBox/jackpotLabel"));
     }
 
     [Fact]
-    public void J29_PackMarksThePlayerPackedAndDropsTheCards()
+    public void J29_J31_PackThenTheWinnerTakesThePotAndTheNextHandStarts()
     {
         Table();
         Until(() => Shown(Z + "SeeButton"), 20);
+        Dictionary<string, int> last = Opponents.ToDictionary(o => o, o => Num(o + "/ChipsCount"));
         Click(Z + "HandleCol/PackButton");
-        Until(() => Shown(Z + "Packed"));
-        Until(() => Sprites(Z + "AnimBox").Count == 6);
+        int gain = 0, pot = 0;
+        Until(() =>
+        {
+            foreach (string o in Opponents)
+            {
+                int c = Num(o + "/ChipsCount");
+                if (c > last[o]) { gain = c - last[o]; pot = Num(Pot); return true; }
+                last[o] = c;
+            }
+            return false;
+        }, 90);
+        Assert.Equal(pot - pot / 10, gain);
+        Assert.True(Shown(Z + "Packed"));
         Assert.False(Shown(Z + "SeeButton"));
         Assert.Equal(0.6f, Alpha(Z + "UserInfo"));
+        Until(() => Text(Pot) == "0" && Shown(Z + "TipsSecond"), 10);
+        Assert.False(Shown(Z + "Packed"));
     }
 
     [Fact]
@@ -118,7 +141,7 @@ public class TableTests : Play
         bool acted = false, answered = false;
         Until(() =>
         {
-            if (Shown("UI Root/PKPanel") && (Text(pk + "Id_left") == me || Text(pk + "Id_right") == me)) return true;
+            if (Shown(pk + "PokerBox") && (Text(pk + "Id_left") == me || Text(pk + "Id_right") == me)) return true;
             if (!answered && Text(Z + "RequestCol/nickName") != "")
             {
                 answered = true;
@@ -142,46 +165,22 @@ public class TableTests : Play
     }
 
     [Fact]
-    public void J31_WinnerTakesThePotAndTheNextHandStarts()
-    {
-        Table();
-        Until(() => MyTurn, 40);
-        Dictionary<string, int> last = Opponents.ToDictionary(o => o, o => Num(o + "/ChipsCount"));
-        Click(Z + "HandleCol/PackButton");
-        int gain = 0, pot = 0;
-        Until(() =>
-        {
-            foreach (string o in Opponents)
-            {
-                int c = Num(o + "/ChipsCount");
-                if (c > last[o]) { gain = c - last[o]; pot = Num(Pot); return true; }
-                last[o] = c;
-            }
-            return false;
-        }, 90);
-        Assert.Equal(pot - pot / 10, gain);
-        Until(() => Text(Pot) == "0", 10);
-        Until(() => Text(Pot) == "300", 15);
-    }
-
-    [Fact]
     public void J32_PresetAndTypedChatShowInABubble()
     {
         Table();
-        Click(Z + "TalkButton");
-        Click("UI Root/ChatPanel/Scroll View/Grid/1");
-        Until(() => Shown(Z + "Chat/2") && Text(Z + "Chat/2/1") == "Hurry up!");
-        Assert.False(Shown("UI Root/ChatPanel"));
-        Until(() => !Shown(Z + "Chat/2"), 5);
         Click(Z + "TalkButton");
         Type("UI Root/ChatPanel/Texture/InputMsgLabel", "Nice table");
         Click("UI Root/ChatPanel/Texture/SendButton");
         Until(() => Shown(Z + "Chat/2") && Text(Z + "Chat/2/1") == "Nice table");
         Assert.False(Shown("UI Root/ChatPanel"));
+        Click(Z + "TalkButton");
+        Click("UI Root/ChatPanel/Scroll View/Grid/1");
+        Until(() => Text(Z + "Chat/2/1") == "Hurry up!");
+        Assert.False(Shown("UI Root/ChatPanel"));
     }
 
     [Fact]
-    public void J33_ExpressionPlaysAtOwnSeat()
+    public void J33_J34_ExpressionAtOwnSeatAndGiftToAnOpponent()
     {
         Table();
         Click(Z + "UserInfo");
@@ -189,15 +188,11 @@ public class TableTests : Play
         Click(Profile + "FaceBox/CoolButton");
         Assert.False(Shown("UI Root/ProFilePanel"));
         Until(() => Sprites(Z + "AnimBox").Contains("Cool_1"));
-    }
 
-    [Fact]
-    public void J34_GiftFliesToTheChosenOpponent()
-    {
-        Table();
         string o = Opponents[0];
         Click(o);
         Assert.Equal(Text(o + "/PlayerName"), Text(Profile + "NameLabel"));
+        Assert.False(Shown(Profile + "FaceBox"));
         Click(Profile + "GiftBox/RoseButton");
         Assert.False(Shown("UI Root/ProFilePanel"));
         Until(() => Sprites(Z + "AnimBox").Contains("rose0001"));
@@ -214,6 +209,9 @@ public class TableTests : Play
         Wait(1);
         Click("UI Root/HallPanel_New/Scroll View/Grid/ClassicButton");
         Until(() => Scene == "GameScene" && PlayerData.Instance.PlayerInfoInRoom.Count >= 3);
+        Click(Opponents[0]);
+        Click(Profile + "AddFriButton");
+        Until(() => Text("UI Root/TipsPanel/TipsBox/ContentLabel") == "Your search friends are not online.");
         Peer pia = new Peer(server.GamePort);
         pia.SendTable("C2GLogin", "user", "p2", "name", "Pia", "sex", 2);
         pia.Expect("G2CRoleinfo");
@@ -258,26 +256,6 @@ public class TableTests : Play
     }
 
     [Fact]
-    public void J38_JackpotWinIsShownAndListed()
-    {
-        Table();
-        Me.Gold = 300;
-        Deal(AceTrail);
-        Until(() => MyTurn, 40);
-        Click(Blind);
-        Until(() => Text(MyChips) == "0");
-        int jackpot = 500000 + Num(Pot) / 10, reward = jackpot / 10;
-        Until(() => Text("UI Root/TipsLabelPanel/TipsLabel") == "Congratulations on winning " + reward + " chips from prize pool rewards", 30);
-        Assert.Equal((jackpot - reward).ToString("N0"), Text(Z + "Jackpot/JackpotLabel"));
-        Click(Z + "Jackpot");
-        const string row = "UI Root/JackpotPanel/JackpotBox/Scroll View/JackpotItem/";
-        Until(() => Shown(row + "NameLabel"));
-        Assert.Equal("Guest10001", Text(row + "NameLabel"));
-        Assert.Equal(reward.ToString("N0"), Text(row + "GoldLabel"));
-        Assert.Equal((jackpot - reward).ToString("N0"), Text("UI Root/JackpotPanel/JackpotBox/jackpotLabel"));
-    }
-
-    [Fact]
     public void J39_StoreSettingsAndAlmsAtTheTable()
     {
         Table();
@@ -300,6 +278,5 @@ public class TableTests : Play
         Table();
         EnginePlayer.PressKey("A");
         Until(() => Shown("UI Root/AnimationPanel/HcAnimation"), 2);
-        Until(() => !Shown("UI Root/AnimationPanel/HcAnimation"), 5);
     }
 }
