@@ -47,10 +47,12 @@ namespace GameServer
             {
                 case "C2SEnterRoom":
                     int tier = Math.Clamp(req["itype"].AsInt(), 1, 3);     // a free seat at an open table of the tier, else a new table
-                    lock (all)
+                    lock (all)     // one lookup and seat at a time, so players entering together share a table
+                    {
                         t = all.Values.FirstOrDefault(x => x.Pwd == null && x.Level == tier && !x.Closed && x.Count() < 5);
-                    if (t == null || !Join(s, t))
-                        Join(s, New(tier, null, null));
+                        if (t == null || !Join(s, t))
+                            Join(s, New(tier, null, null));
+                    }
                     return Table.Obj("result", 0);
                 case "C2SChangeSeats":
                     int level = me != null ? me.Table.Level : 1;
