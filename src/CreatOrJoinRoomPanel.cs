@@ -94,6 +94,7 @@ public class CreatOrJoinRoomPanel : MonoBehaviour {
             if (name.Trim() != string.Empty && password.Trim() != string.Empty)
             {
                 Common.roompwd = password;
+                Common.gameLevel = roomType;
                 NetClient.Instance.SendC2SCreateRoom(name, password, roomType);
             }
             else
@@ -135,6 +136,7 @@ public class CreatOrJoinRoomPanel : MonoBehaviour {
                     return;
                 }
                 Common.roompwd = psd;
+                Common.gameLevel = baseChips == 100 ? 1 : baseChips == 1000 ? 2 : 3;
                 // The password and an isChangeRoom of 4 are stored in Common before loading, so
                 // the game scene can read them after the scene change.
                 Common.isChangeRoom = 4;

@@ -45,6 +45,7 @@ public class FundInGamePanelManager : MonoBehaviour {
         // Alms counts claims already used, and 3 is the daily cap shown in the lobby version.
         if (PlayerData.Instance.Alms < 3)
         {
+            UpdateRulesText("1000", PlayerData.Instance.Alms + "/3", "2000");
             fundPanel.SetActive(true);
         }
         else

@@ -1231,6 +1231,7 @@ public class MyNetWork : NetBase
             int iRound = args[TConst.Param.round].AsInt();
 
             PlayerData.Instance.PlayRoundNum = iRound;
+            ZhaJinHuaPanelManager.Instance.roundsNum.text = iRound.ToString();
 
             int iBasegold = args[TConst.Param.basegold].AsInt();
 
@@ -1304,6 +1305,7 @@ public class MyNetWork : NetBase
                 //游戏中玩家人数大于等于1就会触发这个协议
 				case TConst.Data.Round:        //根据这个数值开始揭开底牌
 					PlayerData.Instance.PlayRoundNum = iVal;
+					ZhaJinHuaPanelManager.Instance.roundsNum.text = iVal.ToString();
 					break;
 
 				case TConst.Data.Basegold:          //根据底注引起的变化

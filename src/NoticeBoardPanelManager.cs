@@ -132,6 +132,7 @@ public class NoticeBoardPanelManager : MonoBehaviour {
    //喇叭功能
    void OpenHornBox(GameObject go){
        hornNum.text = PlayerData.Instance.HornNum.ToString();
+       messageLabel.value = string.Empty;
        messageLabel.GetComponent<UILabel>().text = LanguageData.LanguageWorked["NoticeStarting"];
        hornBox.SetActive(true);
    }

@@ -27,7 +27,7 @@ public class PKPanelManager : MonoBehaviour {
 		id_left = pkPanel.transform.FindChild("Id_left").GetComponent<UILabel>();
 		id_right = pkPanel.transform.FindChild("Id_right").GetComponent<UILabel>();
 		pokerBox = pkPanel.transform.FindChild("PokerBox").gameObject; 
-		lists = pokerBox.GetComponentsInChildren<PokerItem>();
+		lists = pokerBox.GetComponentsInChildren<PokerItem>(true);
 		winner = 0;
 		
 	}

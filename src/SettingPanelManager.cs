@@ -307,7 +307,8 @@ public class SettingPanelManager : MonoBehaviour {
 
             tween.PlayForward();
             supportTween.PlayReverse();
-            // Restores the placeholder, which the check above treats as empty.
+            // Clears the input and restores the placeholder in its label.
+            inputLabel.value = string.Empty;
             inputLabel.GetComponentInChildren<UILabel>().text = "Please write your Suggestions here";
         }
     }
@@ -318,6 +319,7 @@ public class SettingPanelManager : MonoBehaviour {
 
         tween.PlayForward();
         supportTween.PlayReverse();
+        inputLabel.value = string.Empty;
         inputLabel.GetComponentInChildren<UILabel>().text = "Please write your Suggestions here";
     }
     //关闭协议panel

@@ -36,7 +36,7 @@ public class SlotMachinePanelManager : MonoBehaviour
         // GetComponentsInChildren includes PositionBox itself, so posArr[0] is the container and
         // the ring points start at index 1; the animation reads indexes 1, 8, 12 and 19, so at
         // least 20 entries are needed.
-        posArr = slotMachinePanel.transform.FindChild("PositionBox").GetComponentsInChildren<Transform>();
+        posArr = slotMachinePanel.transform.FindChild("PositionBox").GetComponentsInChildren<Transform>(true);
     }
 
     void PlaySlots(int start,int end,int turnNum)

@@ -59,7 +59,7 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 
 		//底部数据信息
 		UILabel potText;
-		UILabel roundsNum;
+		public UILabel roundsNum;
 		int addLeastchipsNum = 100;
 
 		bool isCouldShow = false;
@@ -1295,6 +1295,7 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 						StartBeginCD (5);
 						SetBeginTipsShow (true, Common.beginWaitTips);			
 						PlayerData.Instance.PlayRoundNum = 0;
+						roundsNum.text = "0";
 						userPacked.SetActive (false);
 						ShowHandleCol (false);				        		
 						for (int i = 0; i < playerSeat.Count; i++) {

@@ -41,7 +41,8 @@ public static class Scenes
             Prefab<RoomItem>(UI("PrivateRoomPanel/RoomItem"));
             Prefab<RedeemItem>(UI("RedeemPanel/RedeemItem"));
             Prefab<HistoryItem>(UI("RedeemPanel/HistoryItem"));
-            UI("MessagePanel/MessageList").AddComponent<EmailScrollViewControl>().emailItemPrefab = Prefab<MessageItem>();
+            foreach (string list in new[] { "MessagePanel/MessageList", "EmailPanel/EmailBox/Scroll View" })
+                UI(list).AddComponent<EmailScrollViewControl>().emailItemPrefab = Prefab<MessageItem>();
             UI("RedeemPanel/HistoryBox/Scroll View").AddComponent<RedeemHistoryScrollView>();
             Add<HallPanel_NewPanelManager>();
             Add<HallPanelManager>();
@@ -61,7 +62,11 @@ public static class Scenes
             Add<SignInPanelManager>();
             Add<FundPanelManager>();
             Add<LoginTipsPanelManager>();
-            foreach (string p in new[] { "ChoosePanel", "InvitePanel", "PersonPanel", "SignInPanel", "FundPanel" }) UI(p).SetActive(false);     // hidden until opened
+            foreach (string p in new[] { "ChoosePanel", "InvitePanel", "PersonPanel", "SignInPanel", "FundPanel", "ActivityPanel",
+                "ActivityPanel_New", "PrivateRoomPanel", "RedeemPanel", "MessagePanel", "CreatOrJoinRoomPanel", "SlotMachinePanel",
+                "EmailPanel", "RankPanel", "FriendPanel", "LoginTipsPanel", "StorePanel", "SettingPanel", "RulePanel",
+                "WaitLoadingPanel", "NoticeBoardPanel/HornBox" })
+                UI(p).SetActive(false);     // hidden until opened
             for (int i = 1; i <= 19; i++) UI("SlotMachinePanel/PositionBox/" + i).transform.localPosition = new Vector3(i * 10, 0, 0);
             Add<SlotMachinePanelManager>();
             Shared();
@@ -72,6 +77,11 @@ public static class Scenes
                 UI("ZhaJinHuaPanel/" + seat).AddComponent<PlayerInfoShow>();
             UI("ZhaJinHuaPanel/Poker_U").AddComponent<PokerItem>();
             Items<PokerItem>("PKPanel/PokerBox", 6);
+            UISprite burst = UI("PKPanel/PKAnimation").AddComponent<UISprite>();
+            burst.atlas = new UIAtlas();     // the PK burst's frames
+            for (int i = 1; i <= 12; i++) burst.atlas.spriteList.Add(new UISpriteData { name = "pk_" + i });
+            burst.spriteName = "pk_1";
+            foreach (string head in new[] { "headImg_left", "headImg_right" }) UI("PKPanel/" + head).AddComponent<TweenAlpha>().to = 0.3f;     // the loser's fades
             Add<ZhaJinHuaPanelManager>().chipsPrefabs = Prefab<TweenScale>();
             Add<HandlePanelManager>();
             Add<ChatPanel>();
@@ -93,7 +103,7 @@ public static class Scenes
             for (int i = 0; i < quick.Length; i++) UI("ChatPanel/Scroll View/Grid/" + i + "/Label").AddComponent<UILabel>().text = quick[i];
             foreach (string p in new[] { "ChatPanel", "InfoPanel", "GameTipsPanel", "FundInGamePanel", "JackpotPanel",
                 "ProFilePanel", "TipsLabelPanel", "LoginFBTipsPanel", "InviteFriendPanel", "ExitRoomPanel", "HandlePanel",
-                "StorePanel", "SettingPanel", "RulePanel", "GoldAnimationPanel" })
+                "StorePanel", "SettingPanel", "RulePanel", "GoldAnimationPanel", "PKPanel", "WaitLoadingPanel" })
                 UI(p).SetActive(false);     // hidden until opened
             foreach (string a in new[] { "Egg", "Fz", "Hc", "Pb", "Rose", "Xhs" }) UI("AnimationPanel/" + a + "Animation").SetActive(false);
         });

@@ -67,11 +67,11 @@ namespace UnityEngine
             return list.Count > 0 ? list[0] : GetComponent<T>();
         }
 
-        // Self and active children, depth first.
-        public T[] GetComponentsInChildren<T>()
+        // Self and children (only active ones unless asked), depth first.
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, false, list);
+            Collect(this, includeInactive, list);
             return list.ToArray();
         }
 

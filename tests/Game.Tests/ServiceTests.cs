@@ -79,6 +79,8 @@ public class ServiceTests : Play
         Assert.Equal("Content cannot be empty", Text(Tip));
         Type("UI Root/SettingPanel/SupportBox/InputLabel", "Chips lost");
         Assert.Contains("< C2GSendSupport", Printed(() => { Click("UI Root/SettingPanel/SupportBox/SendButton"); Wait(1); }));
+        Click(Settings + "SupportButton");
+        Assert.DoesNotContain("< C2GSendSupport", Printed(() => { Click("UI Root/SettingPanel/SupportBox/SendButton"); Wait(1); }));
 
         EnginePlayer.Quit();
         Lobby();
@@ -95,10 +97,10 @@ public class ServiceTests : Play
     public void J21_RulesInLobbyAndGameInfoAtTable()
     {
         Lobby();
-        Click("UI Root/RulePanel/RoleBox/CloseButton");
-        Assert.False(Shown("UI Root/RulePanel"));
         Click("UI Root/HallPanel_New/HelpButton");
         Assert.True(Shown("UI Root/RulePanel/RoleBox"));
+        Click("UI Root/RulePanel/RoleBox/CloseButton");
+        Assert.False(Shown("UI Root/RulePanel"));
 
         Click("UI Root/HallPanel_New/Scroll View/Grid/ClassicButton");
         Until(() => Scene == "GameScene" && PlayerData.Instance.PlayerInfoInRoom.Count >= 3);
@@ -130,6 +132,9 @@ public class ServiceTests : Play
         Click(board + "HornBox/SendButton");
         SpObject horn = pia.Expect("S2CNotify");
         Assert.Equal("Guest10001: hi Pia", horn["name"].AsString() + ": " + horn["val"].AsString());
+        Click(board + "Notice");
+        Click(board + "HornBox/SendButton");
+        Assert.Equal("Content cannot be empty", Text(Tip));
 
         Click("UI Root/HallPanel_New/Scroll View/Grid/ClassicButton");
         Until(() => Scene == "GameScene" && PlayerData.Instance.PlayerInfoInRoom.Count >= 3);

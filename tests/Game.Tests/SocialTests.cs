@@ -1,3 +1,4 @@
+using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -47,11 +48,11 @@ public class SocialTests : Play
     public void J14_MailListedPagedAndOpened()
     {
         Lobby();
-        const string list = "UI Root/MessagePanel/MessageList";
+        const string mails = "UI Root/EmailPanel/EmailBox/Scroll View/Grid", list = "UI Root/MessagePanel/MessageList";
         Click("UI Root/HallPanel/MessageButton");
-        Until(() => Children(list + "/Grid") == 3 && Text(list + "/Grid/MessageItem/TitleLabel") == "Invite friends");
+        Until(() => Children(mails) == 3 && Text(mails + "/MessageItem/TitleLabel") == "Invite friends");
         Click("UI Root/EmailPanel/EmailType/Scroll View/PersonalEmailButton");
-        Until(() => Children(list + "/Grid") == 1 && Text(list + "/Grid/MessageItem/TitleLabel") == "Hello");
+        Until(() => Children(mails) == 1 && Text(mails + "/MessageItem/TitleLabel") == "Hello");
 
         lock (Accounts.Lock)
             for (int i = 1; i <= 22; i++)
@@ -97,6 +98,7 @@ public class SocialTests : Play
         const string file = panel + "ShowPlayerPanel/PlayerFileBox/";
 
         Click("UI Root/HallPanel_New/FriendButton");
+        Until(() => Shown(panel + "SearchButton"));
         Type(panel + "SearchBg/SearchLabel", piaId.ToString());
         Click(panel + "SearchButton");
         Until(() => Text(file + "NameLabel") == "Pia" && Shown(file + "AddFriButton"));
@@ -124,6 +126,7 @@ public class SocialTests : Play
         const string tip = "UI Root/TipsPanel/TipsBox/ContentLabel";
         Account off = Accounts.ForFacebook("p9", "Off", 1);
         Click("UI Root/HallPanel_New/FriendButton");
+        Until(() => Shown("UI Root/FriendPanel/SearchButton"));
         Type("UI Root/FriendPanel/SearchBg/SearchLabel", "99999");
         Click("UI Root/FriendPanel/SearchButton");
         Until(() => Text(tip) == "You find friend does not exist.");
@@ -141,8 +144,9 @@ public class SocialTests : Play
     public void J17_PrivateRoomListedFoundJoinedAndCreated()
     {
         Peer owner = LoggedInPeer("p3", "Owner");
-        owner.SendTable("C2SCreateRoom", "name", "Club", "pwd", "abc", "roomlv", 1);
+        owner.SendTable("C2SCreateRoom", "name", "Club", "pwd", "abc", "roomlv", 2);
         string shown = (owner.Expect("C2SCreateRoom")["roomid"].AsInt() + 10000).ToString();
+        Accounts.ForDevice("1d004s4d10b65c40e2d431d20433b3050b").Gold = 60000;     // the guest, at the 1000 tier
         Lobby();
 
         Click("UI Root/HallPanel_New/Scroll View/Grid/PrivateButton");
@@ -153,6 +157,7 @@ public class SocialTests : Play
         FindRoom(shown, "abc");
         Until(() => Scene == "GameScene" && Text("UI Root/ZhaJinHuaPanel/RoomIDBox/RoomidLabel") == shown, 30);
         Until(() => PlayerData.Instance.PlayerInfoInRoom.Count == 3);
+        TierShown();
         LeaveTable();
         Assert.False(Shown("UI Root/TipsPanel"));
 
@@ -160,9 +165,20 @@ public class SocialTests : Play
         Click(Rooms + "CreatRoom");
         Type(Join + "CreatRoom/RoomNameLabel", "Mine");
         Type(Join + "CreatRoom/PasswordLabel", "pw");
+        Type(Join + "CreatRoom/BootAmountLabel", "1000");
         Click(Join + "Confirm");
         Until(() => Scene == "GameScene" && Text("UI Root/ZhaJinHuaPanel/RoomIDBox/RoomidLabel") == (int.Parse(shown) + 1).ToString(), 30);
+        TierShown();
         LeaveTable();
+    }
+
+    // A boot-1000 room: its ante chips and the game info's limits are the 1000 tier's.
+    static void TierShown()
+    {
+        Until(() => Text("UI Root/ZhaJinHuaPanel/ChipsBox/TweenScale/BetCount") == "1000");
+        Click("UI Root/ZhaJinHuaPanel/GameInfoButton");
+        Assert.Equal(new[] { "1000", "128000", "2048000" }, new[] { "DiZhu", "ZuiDaGenZhu", "ZuiDuoZongZhu" }.Select(l => Text("UI Root/InfoPanel/" + l)));
+        Click("UI Root/InfoPanel/OKButton");
     }
 
     [Fact]

@@ -8,6 +8,7 @@ public class TableTests : Play
 {
     const string Z = "UI Root/ZhaJinHuaPanel/";
     const string Pot = Z + "PotLabel/PotText";
+    const string Rounds = Z + "RoundsLabel/RoundsText";
     const string MyChips = Z + "UserInfo/ChipsCount";
     const string Blind = Z + "HandleCol/BlindButton";
     const string Profile = "UI Root/ProFilePanel/ProFileBox/";
@@ -68,11 +69,12 @@ public class TableTests : Play
     {
         Table();
         Until(() => MyTurn, 40);
-        int pot = Num(Pot), chips = Num(MyChips), chaal = Num(Blind + "/chaalBox/ChaalLabel");
+        int pot = Num(Pot), chips = Num(MyChips), chaal = Num(Blind + "/chaalBox/ChaalLabel"), round = Num(Rounds);
         Click(Blind);
         Until(() => Num(Pot) == pot + chaal && Num(MyChips) == chips - chaal);
         Until(() => !MyTurn);
         Until(() => MyTurn, 40);
+        Assert.Equal(round + 1, Num(Rounds));
         pot = Num(Pot);
         chips = Num(MyChips);
         int raise = Num(Z + "HandleCol/RaiseButton/RaiseLabel");
@@ -103,6 +105,7 @@ public class TableTests : Play
         Until(() => Shown(row + "NameLabel"));
         Assert.Equal("Guest10001", Text(row + "NameLabel"));
         Assert.Equal(reward.ToString("N0"), Text(row + "GoldLabel"));
+        Assert.Equal(3, Ranks(row.TrimEnd('/')).Count(r => r == "card_b_14" || r == "card_r_14"));
         Assert.Equal((jackpot - reward).ToString("N0"), Text("UI Root/JackpotPanel/JackpotBox/jackpotLabel"));
     }
 
@@ -160,6 +163,8 @@ public class TableTests : Play
         Assert.Equal(3, Ranks(pk + "PokerBox").Count(r => r == "card_b_14" || r == "card_r_14"));
         string loser = Text(pk + "Id_left") == me ? Text(pk + "Id_right") : Text(pk + "Id_left");
         Assert.Equal(0.6f, Alpha(Opponents.First(o => Text(o + "/PlayerName") == loser)));
+        string loserHead = pk + (Text(pk + "Id_left") == loser ? "headImg_left" : "headImg_right");
+        Until(() => EnginePlayer.FindPath(loserHead).GetComponent<UITexture>().alpha < 1, 3);
         Until(() => !Shown("UI Root/PKPanel"), 6);
         Assert.True(Shown(Z + "winner"));
     }
@@ -268,6 +273,7 @@ public class TableTests : Play
         Click("UI Root/SettingPanel/SettingBox/CloseButton");
         Me.Gold = 900;
         Until(() => Shown("UI Root/FundInGamePanel"), 20);
+        Assert.Equal("Claim limit: 0/3 times/day", Text("UI Root/FundInGamePanel/Fund/ClaimIcon/Label"));
         Click("UI Root/FundInGamePanel/Fund/ReceiveButton");
         Until(() => !Shown("UI Root/FundInGamePanel") && Text(MyChips) == "2800");
     }
