@@ -117,14 +117,17 @@ public class CreatOrJoinRoomPanel : MonoBehaviour {
                 {
                     case 100:
                         RequirRoomType = Common.enterRoomChips_Primary;
+                        Common.gameLevel = 1;
                         RequirRoomMax = Common.enterRoomChips_Middle;
                         break;
                     case 1000:
                         RequirRoomType = Common.enterRoomChips_Middle;
+                        Common.gameLevel = 2;
                         RequirRoomMax = Common.enterRoomChips_Advanced;
                         break;
                     case 10000:
                         RequirRoomType = Common.enterRoomChips_Advanced;
+                        Common.gameLevel = 3;
                         RequirRoomMax = long.MaxValue;
                         break;
                     default:
@@ -136,7 +139,6 @@ public class CreatOrJoinRoomPanel : MonoBehaviour {
                     return;
                 }
                 Common.roompwd = psd;
-                Common.gameLevel = baseChips == 100 ? 1 : baseChips == 1000 ? 2 : 3;
                 // The password and an isChangeRoom of 4 are stored in Common before loading, so
                 // the game scene can read them after the scene change.
                 Common.isChangeRoom = 4;
