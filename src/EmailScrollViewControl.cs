@@ -29,12 +29,13 @@ public class EmailScrollViewControl : MonoBehaviour {
 
     void Awake()
     {
-        Instance = this;
         scrollView = GetComponent<UIScrollView>();
         grid = scrollView.transform.FindChild("Grid").GetComponent<UIGrid>();
     }
     void OnEnable()
     {
+        // The shown list answers, as each panel has its own.
+        Instance = this;
         scrollView.onDragFinished += OnDragFinished;
     }
     void OnDisable()

@@ -49,10 +49,15 @@ public class SocialTests : Play
     {
         Lobby();
         const string mails = "UI Root/EmailPanel/EmailBox/Scroll View/Grid", list = "UI Root/MessagePanel/MessageList";
+        Click("UI Root/HallPanel_New/MessageButton");
+        Until(() => Children(list + "/Grid") == 3);
+        Click("UI Root/MessagePanel/BackGround");
         Click("UI Root/HallPanel/MessageButton");
         Until(() => Children(mails) == 3 && Text(mails + "/MessageItem/TitleLabel") == "Invite friends");
+        Click(mails + "/MessageItem");
         Click("UI Root/EmailPanel/EmailType/Scroll View/PersonalEmailButton");
         Until(() => Children(mails) == 1 && Text(mails + "/MessageItem/TitleLabel") == "Hello");
+        Click("UI Root/EmailPanel/BackButton");
 
         lock (Accounts.Lock)
             for (int i = 1; i <= 22; i++)
@@ -62,6 +67,9 @@ public class SocialTests : Play
         Assert.Equal("Note 22", Text(list + "/Grid/MessageItem/TitleLabel"));
         Assert.Equal("dragged " + list, EnginePlayer.Drag(list));
         Until(() => Children(list + "/Grid") == 25);
+        Transform invite = EnginePlayer.FindPath(list + "/Grid").transform.GetChild(22);
+        Assert.Equal("Invite friends", invite.FindChild("TitleLabel").GetComponent<UILabel>().text);
+        Assert.False(invite.FindChild("NewIcon").gameObject.activeSelf);
         Click(list + "/Grid/MessageItem");
         Until(() => Text("UI Root/MessagePanel/MessageContent/Content") == "Body 22");
     }

@@ -160,7 +160,8 @@ public class TableTests : Play
             return false;
         }, 90);
         Until(() => Sprites(pk + "PokerBox").Count(s => s == "card_u") == 6);
-        Assert.Equal(3, Ranks(pk + "PokerBox").Count(r => r == "card_b_14" || r == "card_r_14"));
+        List<string> shown = Ranks(pk + "PokerBox");     // one hand to a half; the other may hold the fourth ace
+        Assert.Contains(3, new[] { shown.Take(3), shown.Skip(3) }.Select(hand => hand.Count(r => r == "card_b_14" || r == "card_r_14")));
         string loser = Text(pk + "Id_left") == me ? Text(pk + "Id_right") : Text(pk + "Id_left");
         Assert.Equal(0.6f, Alpha(Opponents.First(o => Text(o + "/PlayerName") == loser)));
         string loserHead = pk + (Text(pk + "Id_left") == loser ? "headImg_left" : "headImg_right");
