@@ -36,6 +36,8 @@ public class TableTests : Play
         return l;
     }
 
+    static int Aces(IEnumerable<string> ranks) { return ranks.Count(r => r == "card_b_14" || r == "card_r_14"); }
+
     static float Alpha(string path) { return EnginePlayer.FindPath(path).GetComponent<UISprite>().alpha; }
 
     static void Deal(int[] cards) { lock (Tables.Hands) Tables.Hands[PlayerData.Instance.GameID] = cards; }
@@ -105,7 +107,7 @@ public class TableTests : Play
         Until(() => Shown(row + "NameLabel"));
         Assert.Equal("Guest10001", Text(row + "NameLabel"));
         Assert.Equal(reward.ToString("N0"), Text(row + "GoldLabel"));
-        Assert.Equal(3, Ranks(row.TrimEnd('/')).Count(r => r == "card_b_14" || r == "card_r_14"));
+        Assert.Equal(3, Aces(Ranks(row.TrimEnd('/'))));
         Assert.Equal((jackpot - reward).ToString("N0"), Text("UI Root/JackpotPanel/JackpotBox/jackpotLabel"));
     }
 
@@ -161,7 +163,7 @@ public class TableTests : Play
         }, 90);
         Until(() => Sprites(pk + "PokerBox").Count(s => s == "card_u") == 6);
         List<string> shown = Ranks(pk + "PokerBox");     // one hand to a half; the other may hold the fourth ace
-        Assert.Contains(3, new[] { shown.Take(3), shown.Skip(3) }.Select(hand => hand.Count(r => r == "card_b_14" || r == "card_r_14")));
+        Assert.Contains(3, new[] { shown.Take(3), shown.Skip(3) }.Select(Aces));
         string loser = Text(pk + "Id_left") == me ? Text(pk + "Id_right") : Text(pk + "Id_left");
         Assert.Equal(0.6f, Alpha(Opponents.First(o => Text(o + "/PlayerName") == loser)));
         string loserHead = pk + (Text(pk + "Id_left") == loser ? "headImg_left" : "headImg_right");
