@@ -15,7 +15,7 @@ public class ConfigManager : MonoBehaviour
     public static int apkvcode;//版本号码
     public static int iosvcode;
 
-    private string pathip = "http://oss-bucket.example/config/config.txt";
+    private string pathip = "https://oss-bucket.example/config/config.txt";
 
 	private bool isShowTips = true;
 	//存储txt文件传来的数据

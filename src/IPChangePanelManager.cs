@@ -30,14 +30,19 @@ public class IPChangePanelManager : MonoBehaviour {
 	}
     void OkButtonClick(GameObject go)
     {
-
+        // An empty or non-numeric port fails before the old connection is touched.
+        int port;
+        if (!int.TryParse(portInput.value, out port))
+        {
+            ShowInfo("连接失败");
+            return;
+        }
         if (NetClient.Instance.myNetWork != null)
         {
             // The old socket is closed first so only one connection is held at a time.
             NetClient.Instance.myNetWork.CloseSocket();
         }
-        // int.Parse throws on an empty or non-numeric port, leaving the old socket already closed.
-        NetClient.Instance.myNetWork = new MyNetWork(ipInput.value, int.Parse(portInput.value));
+        NetClient.Instance.myNetWork = new MyNetWork(ipInput.value, port);
         // The result is read right after construction, so the constructor must connect
         // synchronously for this to be meaningful.
         if (NetClient.Instance.myNetWork.IsConnected())

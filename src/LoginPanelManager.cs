@@ -63,15 +63,16 @@ public class LoginPanelManager : MonoBehaviour {
 
     public void UpdeatBackGround_Black(bool istrue)
     {
-        // Repeated calls with the same state return early, so only one 10-second auto-hide is
-        // queued per change.
+        // Repeated calls with the same state return early; each change replaces the 10-second
+        // auto-hide queued before it.
         if (background_black.activeSelf == istrue)
         {
             return;
         }
         background_black.SetActive(istrue);
-        // The overlay hides itself after 10 seconds even if no reply arrives, so the screen cannot
-        // stay blocked.
+        // The overlay hides itself 10 seconds after it was last shown even if no reply arrives, so
+        // the screen cannot stay blocked.
+        CancelInvoke("CloseBackGround_Black");
         Invoke("CloseBackGround_Black", 10);
     }
 

@@ -1249,13 +1249,13 @@ public class MyNetWork : NetBase
             int iInvitee = args[TConst.Param.invitee].AsInt();     //代表被比牌的玩家id
 
             // Both ids must be positive for a comparison to be in progress; the waiting hint is
-            // shown only when the local player is not the one challenged, and it stops if the
-            // challenger is unknown.
+            // shown only when the local player is not the one challenged, and it stops if either
+            // player is unknown.
             if (iInvite > 0 && iInvitee > 0)           //俩玩家id均存在    且被比牌的人不是自己
             {
                 if(iInvitee != PlayerData.Instance.GameID)
                 {
-                    if (PlayerData.Instance.GetPlayerInfo(iInvite) == null)
+                    if (PlayerData.Instance.GetPlayerInfo(iInvite) == null || PlayerData.Instance.GetPlayerInfo(iInvitee) == null)
                     {
                         return;
                     }
@@ -1615,10 +1615,13 @@ public class MyNetWork : NetBase
                 else
                 {
                     // Outside the main scene the coupon is written to the room entry for pid;
-                    // GetPlayerInfo can return null for players not in the room, as other branches
+                    // GetPlayerInfo returns null for players not in the room, as other branches
                     // check.
                     PlayerInfo info = PlayerData.Instance.GetPlayerInfo(pid);
-                    info.coupon = (int)lVal;
+                    if (info != null)
+                    {
+                        info.coupon = (int)lVal;
+                    }
                 }
 			}
 			else if (sAttr == TConst.Data.alms)

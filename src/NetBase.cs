@@ -24,6 +24,7 @@ public class NetBase
             AddressFamily _outType;
             CompatibilityIP.GetIpType(sip, port.ToString(), out _outIP, out _outType);
             Debug.Log(_outIP);
+            mSocket.Close();
             mSocket = new Socket(_outType, SocketType.Stream, ProtocolType.Tcp);
             IPAddress ip = IPAddress.Parse(_outIP);
             try
@@ -71,7 +72,7 @@ public class NetBase
     /// <summary>
     /// OnDisconnect runs before the close check, so subclasses are notified even when the socket is
     /// already disconnected. The audio and vibration settings are saved only when the socket was
-    /// still connected.
+    /// still connected; the socket is closed either way.
     /// </summary>
     public void CloseSocket()
     {
@@ -82,8 +83,8 @@ public class NetBase
             // The settings are saved as three values joined by '+', in the order music, sound
             // effect, vibrate.
             PlayerPrefs.SetString("SaveSettingData", String.Format("{0}+{1}+{2}", Common.musicIsOpen, Common.soundEffectIsOpen, Common.vibrateIsOpen));
-            mSocket.Close();
         }
+        mSocket.Close();
 
     }
     public bool IsConnected()

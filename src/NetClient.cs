@@ -698,6 +698,7 @@ public class NetClient : MonoBehaviour
             {
                 Debug.Log(www.error);
             }
+            www.Dispose();
         }
     }
 
@@ -726,6 +727,7 @@ public class NetClient : MonoBehaviour
             {
                 headImg.mainTexture = local.texture;
             }
+            local.Dispose();
         }
         else
         {
@@ -748,6 +750,7 @@ public class NetClient : MonoBehaviour
             }
             else
                 Debug.Log("图片加载失败");
+            server.Dispose();
         }
     }
 }

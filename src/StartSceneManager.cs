@@ -50,15 +50,15 @@ public class StartSceneManager : MonoBehaviour
 
     public void UpdateShowTips(string content, bool istrue)
     {
-        // If both objects already match the requested state, the content is not applied, so new
-        // text while the tip is shown is ignored.
+        // The content is always applied; if both objects already match the requested state,
+        // nothing else changes.
+        tipsLabel.text = content;
         if (tipsBackground.activeSelf == istrue && tipsLabel.gameObject.activeSelf == istrue)
         {
             return;
         }
         tipsBackground.SetActive(istrue);
         tipsLabel.gameObject.SetActive(istrue);
-        tipsLabel.text = content;
     }
 
     private void SetProgress(int progress)

@@ -20,5 +20,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { EnginePlayer.StopRoutines(this, c => c.methodName == methodName); }
 
         public void Invoke(string methodName, float time) { EnginePlayer.invokes.Add(new EnginePlayer.Invocation { target = this, method = methodName, due = Time.time + time }); }
+        public void CancelInvoke(string methodName) { EnginePlayer.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
     }
 }

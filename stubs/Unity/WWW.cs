@@ -1,15 +1,18 @@
 // Stand-in for the Unity engine: WWW and WWWForm. Real HTTP through one HttpClient (GET, or a
 // multipart POST for a form), asynchronous; file:// URLs are read from disk. The client takes
-// its proxy from HttpClient.DefaultProxy (the http_proxy setting) at each request.
+// its proxy from HttpClient.DefaultProxy (the http_proxy and https_proxy settings) at each request.
+// WWW_TRUSTED_ROOT, read at the first request, names a PEM file of the roots that https certificates
+// must then chain to (the server stand-in's), in place of the system's; validation stays on.
 using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         class CurrentProxy : IWebProxy
         {
@@ -18,7 +21,17 @@ namespace UnityEngine
             public bool IsBypassed(Uri host) { return HttpClient.DefaultProxy.IsBypassed(host); }
         }
 
-        static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { Proxy = new CurrentProxy(), UseProxy = true });
+        static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { Proxy = new CurrentProxy(), UseProxy = true, SslOptions = { CertificateChainPolicy = TrustedRoot() } });
+
+        // Revocation stays unchecked, as by default.
+        static X509ChainPolicy TrustedRoot()
+        {
+            string file = Environment.GetEnvironmentVariable("WWW_TRUSTED_ROOT");
+            if (string.IsNullOrEmpty(file)) return null;
+            X509ChainPolicy policy = new X509ChainPolicy { TrustMode = X509ChainTrustMode.CustomRootTrust, RevocationMode = X509RevocationMode.NoCheck };
+            policy.CustomTrustStore.ImportFromPemFile(file);
+            return policy;
+        }
 
         volatile bool done;
         string err;
@@ -44,6 +57,9 @@ namespace UnityEngine
                 return tex;
             }
         }
+
+        // What a request holds is let go; a texture already handed out stays.
+        public void Dispose() { data = new byte[0]; tex = null; }
 
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)

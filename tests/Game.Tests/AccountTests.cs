@@ -9,11 +9,15 @@ public class AccountTests : Play
     [Fact]
     public void J1_StartShowsProgressThenLogin()
     {
-        EnginePlayer.Start("StartScene");
-        Assert.Equal("[b]0%[-]", Text("UI Root/StartPanel/LoadingSlider/Label"));
-        Until(() => Text("UI Root/StartPanel/LoadingSlider/Label") == "[b]50%[-]");
-        Until(() => Scene == "LoginScene");
+        string log = Printed(() =>
+        {
+            EnginePlayer.Start("StartScene");
+            Assert.Equal("[b]0%[-]", Text("UI Root/StartPanel/LoadingSlider/Label"));
+            Until(() => Text("UI Root/StartPanel/LoadingSlider/Label") == "[b]50%[-]");
+            Until(() => Scene == "LoginScene");
+        });
         Assert.True(Shown("UI Root/LoginPanel/Login_Guest"));
+        Assert.Contains("server: https GET /config/config.txt 200", log);
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 // What every test shares: a new server stand-in on free loopback ports (its HTTP side reached
-// through the default proxy), a temporary persistentDataPath, the start's scene table, and short
-// ways to drive the player as a user would.
+// through the default proxy, its HTTPS root trusted), a temporary persistentDataPath, the start's
+// scene table, and short ways to drive the player as a user would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +26,7 @@ public abstract class Play : IDisposable
         server = new GameServer.Server(0, 0);
         server.Start();
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
+        Environment.SetEnvironmentVariable("WWW_TRUSTED_ROOT", server.CertFile);
         if (!registered) { Scenes.Register(); registered = true; }
     }
 

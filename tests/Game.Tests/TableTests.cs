@@ -52,6 +52,10 @@ public class TableTests : Play
         Until(() => Text(Z + "Jackpot/JackpotLabel") == "500,000");
         Until(() => Sprites(Z + "AnimBox").Count == 9 && Text(Pot) == "300", 20);
         Assert.Equal("20900", Text(MyChips));
+
+        // A show named with a player this table does not hold, and that player's coupons, pass by.
+        NetClient.Instance.myNetWork.OnRequestHandle("S2CRoomInfo", new SpObject(SpObject.ArgType.ARG_TABLE, "invite", PlayerData.Instance.GameID, "invitee", 999999));
+        NetClient.Instance.myNetWork.OnRequestHandle("S2CAttrChange", new SpObject(SpObject.ArgType.ARG_TABLE, "sAttr", "coupon", "val", 5, "pid", 999999));
     }
 
     [Fact]
