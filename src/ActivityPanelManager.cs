@@ -73,13 +73,14 @@ public class ActivityPanelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only updates items that already exist in the grid. The activity list needs at least as many
-    /// entries as there are items, or the index goes out of range. Items are numbered from 1.
+    /// Only updates items that already exist in the grid, hidden ones included. The activity list
+    /// needs at least as many entries as there are items, or the index goes out of range. Items are
+    /// numbered from 1.
     /// </summary>
     public void AddItemToScrollView()
     {
         List<ActivityInfo> tmpActivity = PlayerData.Instance.ActivityList;
-        ActivityItem[] items = activityGrid.transform.GetComponentsInChildren<ActivityItem>();
+        ActivityItem[] items = activityGrid.transform.GetComponentsInChildren<ActivityItem>(true);
         for(int i = 0; i < items.Length; i ++)
         {
             items[i].UpdateActivityItem(tmpActivity[i], i+1);

@@ -55,15 +55,14 @@ public class EmailPanelManager : MonoBehaviour
     {
         if(lastButton != null)
         {
-            // Color takes values from 0 to 1, so these components are clamped and the selected
-            // colour comes out as bright yellow-white instead of the usual byte-range meaning.
-            lastButton.GetComponent<UILabel>().color = new Color(255, 255, 255, 255);
-            go.GetComponent<UILabel>().color = new Color(255, 227, 0, 255);
+            // Color takes values from 0 to 1: white, and the selected tab in yellow (255, 227, 0).
+            lastButton.GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+            go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
             lastButton = go;
         }
         else
         {
-            go.GetComponent<UILabel>().color = new Color(255, 227, 0, 255);
+            go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
             lastButton = go;
         }
     }

@@ -18,8 +18,8 @@ public class EmailScrollViewControl : MonoBehaviour {
     public GameObject emailItemPrefab;
 
     /// <summary>
-    /// Index of the first mail in the current page; it steps by 20 and is reset to 0 by
-    /// UpdateEmailList.
+    /// Index of the first mail in the current page; it steps by 20 on each drag, is set to the
+    /// first mail of each reply, and is reset to 0 by UpdateEmailList.
     /// </summary>
     private int k;
     /// <summary>
@@ -109,6 +109,8 @@ public class EmailScrollViewControl : MonoBehaviour {
     {
         max = maxCount;
         Debug.Log("bbbbbbbbbbbbbbbb   " + list.Count + "ccccccccccccc    " + emailList.Count);
+        // The page drawn starts at the first mail this reply adds, however far k ran ahead of it.
+        k = emailList.Count;
         foreach (Mail mail in list)
         {
             emailList.Add(mail);

@@ -347,10 +347,11 @@ public class FriendPanelManager : MonoBehaviour {
     private void SearchFriendButtonOnClick(GameObject go)
     {
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
-        // The placeholder text is rejected, but any other non-numeric text makes int.Parse throw.
-        if (searchName.value.Trim() != string.Empty && searchName.value != "Input your friend ID")
+        // The placeholder text, and any other text that is not a whole number, sends nothing.
+        int friendId;
+        if (searchName.value.Trim() != string.Empty && searchName.value != "Input your friend ID" && int.TryParse(searchName.value, out friendId))
         {
-            NetClient.Instance.SendC2SFindFriend(int.Parse(searchName.value));
+            NetClient.Instance.SendC2SFindFriend(friendId);
         }
     }
 	// Use this for initialization

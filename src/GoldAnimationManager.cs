@@ -21,8 +21,9 @@ public class GoldAnimationManager : MonoBehaviour {
         goldPanel.SetActive(true);
         goldAnimation.Play();
         AudioSourceManager.Instance.PlayEffectSound("SignIn");
-        // Each call schedules its own close, so calling twice within 1.5 s closes the panel at the
-        // first timer.
+        // Each call replaces the close scheduled before it, so the panel closes 1.5 s after the
+        // last opening.
+        CancelInvoke("CloseGoldAnimationPanel");
         Invoke("CloseGoldAnimationPanel", 1.5f);
     }
 

@@ -66,11 +66,12 @@ public class HandlePanelManager : MonoBehaviour {
 
     /// <summary>
     /// The tween is reversed and the panel deactivated in the same call, so the reverse animation
-    /// is not seen.
+    /// is not seen; the box is put back at its start so the next opening slides in again.
     /// </summary>
     void CloseHandlePanel()
     {
         backGroundPanel.SetActive(false);
+        handleBoxTween.ResetToBeginning();
         handleBoxTween.PlayReverse();
         handlePanel.SetActive(false);
     }

@@ -81,6 +81,8 @@ public class InviteFriendPanelManager : MonoBehaviour {
                 Debug.Log("删除item：" + i);
                 Destroy(grid.transform.GetChild(i).gameObject);
             }
+            // Taken off the grid at once, so its layout holds only the new items.
+            grid.transform.DetachChildren();
         }
         int count = PlayerData.Instance.FriendInfoList.Count;
         // With no friends only the tip is shown and both bulk buttons are hidden.
@@ -104,8 +106,7 @@ public class InviteFriendPanelManager : MonoBehaviour {
             go.transform.localScale = Vector3.one;
             go.transform.GetComponent<InviteFriendItem>().UpdateInviteFriendItem(PlayerData.Instance.FriendInfoList[i]);
         }
-        // Old children are still present until frame end, so the deferred reposition is what lays
-        // out the new items.
+        // The old children were detached above, so the reposition lays out the new items alone.
         grid.repositionNow = true;
         scrollView.ResetPosition();
     }

@@ -161,7 +161,7 @@ public class PersonPanelManager : MonoBehaviour {
     void NameOKButtonOnClick(GameObject go){ 
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
         // NameCnt below 1 means the first change. An empty or blank name turns OK into a plain
-        // dismiss.
+        // dismiss, on the first change and on later ones.
         if(PlayerData.Instance.NameCnt<1){
           if(inputNameLabel.value.Trim() == string.Empty){
                tipsType = 0;
@@ -170,6 +170,9 @@ public class PersonPanelManager : MonoBehaviour {
                tipsType = 1;
                tipsLabel.text = LanguageData.LanguageWorked["CHANGENAME_content"];           
            }
+        }else if(inputNameLabel.value.Trim() == string.Empty){
+            tipsType = 0;
+            tipsLabel.text =  "Nickname cannot be empty";
         }else{
             tipsType = 3;
             tipsLabel.text = LanguageData.LanguageWorked["CHANGENAME_content_more"];          

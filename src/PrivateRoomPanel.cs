@@ -63,12 +63,16 @@ public class PrivateRoomPanel : MonoBehaviour {
 	{
 		AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
 		roomID = searchInput.value;
+		int shownID;
 
 		if(roomID.Trim() != string.Empty)
 		{
 			// The room number shown to players is 10000 above the id the server uses, so 10025 is
-			// sent as 25. int.Parse throws on any input that is not a whole number.
-			NetClient.Instance.SendC2SFindRoom(int.Parse(roomID)-10000);	
+			// sent as 25. Input that is not a whole number is a room that does not exist.
+			if(int.TryParse(roomID, out shownID))
+				NetClient.Instance.SendC2SFindRoom(shownID-10000);	
+			else
+				TipsPanelManager.Instance.OpenTipsPanel(LanguageData.LanguageWorked["CREATEROOM_title"],LanguageData.LanguageWorked["CREATEROOM_content_findN"],true);
 		}
 		else
 		{

@@ -92,15 +92,15 @@ public class RankPanelManager : MonoBehaviour {
 		if (lastLabel != null) 
 		{
 			//resetlabel颜色已被重置
-			lastLabel.GetComponent<UILabel>().color = new Color(255f,255f,255f,255f);
+			lastLabel.GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
 			//go颜色变黄
-			go.GetComponent<UILabel>().color = new Color(255f,227f,0f,255f);
+			go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
 			//lastLabel重赋值
 			lastLabel = go;
 		}
 		else
 		{
-			go.GetComponent<UILabel>().color = new Color(255f,227f,0f,255f);
+			go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
 			lastLabel = go;
 		}	
 	}
@@ -163,6 +163,7 @@ public class RankPanelManager : MonoBehaviour {
 			rankItem.transform.localScale = Vector3.one;
 		}
 		
+		UpdateTipsLabel(false);
 		rankGrid.repositionNow = true;
 		rankScrollView.ResetPosition ();
 		WaitLoadingPanelManager.Instance.IsShowWaitLoadingPanel (false);
@@ -203,7 +204,7 @@ public class RankPanelManager : MonoBehaviour {
 		if(list2.Count < 1)
 		{
 			UpdateTipsLabel(true);
-			// With no friends the wait panel is not hidden on this path.
+			WaitLoadingPanelManager.Instance.IsShowWaitLoadingPanel (false);
 			return;
 		}
 		else

@@ -77,8 +77,9 @@ public class RedeemHistoryScrollView : MonoBehaviour
 
 		RedeemPanelManager.Instance.UpdateNoItemTips(false);
 		
-		// Each reply is added to the rows already held, which is why k, not 0, picks where drawing
-		// starts.
+		// Each reply is added to the rows already held; drawing starts at the first row it adds, so
+		// a page asked for by a second drag before this reply is drawn by its own reply.
+		k = historylList.Count;
 		foreach (RedeemHistory item in PlayerData.Instance.ExchangeList) 
 		{
 			historylList.Add (item);

@@ -97,15 +97,14 @@ public class RedeemPanelManager : MonoBehaviour {
     {
         if(lastButton != null)
         {
-            // Color takes 0..1 components, so values above 1 clamp when rendered; 255 for every
-            // channel shows as white and (255, 227, 0) as yellow.
-            lastButton.GetComponent<UILabel>().color = new Color(255f, 255f, 255f, 255f);
-            go.GetComponent<UILabel>().color = new Color(255f, 227f, 0f, 255f);
+            // Color takes 0..1 components: white, and (255, 227, 0) / 255 as yellow.
+            lastButton.GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+            go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
 
             lastButton = go;
         }else
        {
-            go.GetComponent<UILabel>().color = new Color(255f, 227f, 0f, 255f);
+            go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
             lastButton = go;
        }
 

@@ -23,7 +23,8 @@ public class RoomTipsPanelManager : MonoBehaviour {
         roomTipsPanel.SetActive(true);
 
         // Invoke looks the method up by name, so renaming ClosTipsPanel silently stops the
-        // auto-close.
+        // auto-close. A close queued by an earlier notice is replaced.
+        CancelInvoke("ClosTipsPanel");
         Invoke("ClosTipsPanel", 3);
     }
 

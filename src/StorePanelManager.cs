@@ -168,15 +168,14 @@ public class StorePanelManager : MonoBehaviour
     {
         if (lastButton != null)
         {
-            // UnityEngine.Color uses 0 to 1 channels, so 255 lies above the range for every
-            // channel it is given here.
-            lastButton.GetComponent<UILabel>().color = new Color(255f, 255f, 255f, 255f);
-            go.GetComponent<UILabel>().color = new Color(255f, 227f, 0f, 255f);
+            // UnityEngine.Color uses 0 to 1 channels, so the byte values are given over 255.
+            lastButton.GetComponent<UILabel>().color = new Color(1f, 1f, 1f, 1f);
+            go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
             lastButton = go;
         }
         else
         {
-            go.GetComponent<UILabel>().color = new Color(255f, 227f, 0f, 255f);
+            go.GetComponent<UILabel>().color = new Color(1f, 227f / 255f, 0f, 1f);
             lastButton = go;
         }
     }

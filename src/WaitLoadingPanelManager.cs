@@ -26,7 +26,8 @@ public class WaitLoadingPanelManager : MonoBehaviour
         if (isShow)
         {
             // Started by name so StopCoroutine by name can cancel it; showing again while a wait
-            // is still running starts a second timer.
+            // is still running replaces that timer.
+            StopCoroutine("IsLoading");
             StartCoroutine("IsLoading");
             isStop = false;
         }

@@ -1180,7 +1180,8 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				// are dealt.
 				AddCardInTable (playerSeat.Count, true);
 				foreach (KeyValuePair<int, int> item in OtherPlayerData.Instance.playerStateEnterRoom) {
-						if (item.Key == 2) {
+						// Slot 3 is the local player's own; the others have their seat panels.
+						if (item.Key == 3) {
 								seeButton.SetActive (false);
 						} else {
 								// Keys are seat numbers. State 4 marks a player as seen. State 5
@@ -1888,7 +1889,7 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 		IEnumerator PlayGiftAnimation (string animation, int seat,string soundsName)
 		{
 				if (isSwitch) {
-						yield return null;
+						yield break;
 				}
 				GameObject gift = NGUITools.AddChild (animBox, giftAnimation);
 				gift.GetComponent <UISprite> ().spriteName = animation + "0001";

@@ -32,7 +32,8 @@ public static class Scenes
         });
         EnginePlayer.RegisterScene("MainScene", () =>
         {
-            Items<ActivityItem>("ActivityPanel/ActiveScroll View/Grid", 3);
+            foreach (ActivityItem item in Items<ActivityItem>("ActivityPanel/ActiveScroll View/Grid", 3))
+                item.gameObject.SetActive(false);     // shown once filled
             ActivityPanel_NewManager activityNew = Add<ActivityPanel_NewManager>();
             activityNew.activitysript = Items<ActivityItem>("ActivityPanel_New/ActivityBox/Bg_Right/DailyTaskLists/Grid", 3);
             activityNew.activityTypeButtons = new[] { UI("ActivityPanel_New/ActivityBox/Bg_Left/Scroll View/Grid/DailyTask"), UI("ActivityPanel_New/ActivityBox/Bg_Left/Scroll View/Grid/Activity") };

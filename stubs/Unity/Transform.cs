@@ -28,6 +28,7 @@ namespace UnityEngine
             return children[index];
         }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+        public void DetachChildren() { foreach (Transform c in new List<Transform>(children)) c.SetParent(null, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {

@@ -54,6 +54,7 @@ public class ServiceTests : Play
         Click(Redeem + "Titlebg/Scroll View/HistoryButtonText");
         Until(() => EnginePlayer.FindPath(history + "/Grid").transform.childCount == 30);
         EnginePlayer.Drag(history);
+        EnginePlayer.Drag(history);     // again before the page arrives
         Until(() => EnginePlayer.FindPath(history + "/Grid").transform.childCount == 31);
         EnginePlayer.Drag(history);
         Wait(1);

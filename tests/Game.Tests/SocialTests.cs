@@ -78,6 +78,15 @@ public class SocialTests : Play
     public void J15_RankListAndFacebookFriendsTab()
     {
         FacebookLobby();
+        const string grid = "UI Root/RankPanel/RankBox/Scroll View/Grid/";
+        Click("UI Root/HallPanel_New/RankingButton");
+        Until(() => Text(grid + "rankItem_0/nickNameLabel") == "Local User");
+        Click("UI Root/RankPanel/RankType/Scroll View/FriendLabel");     // no friends yet: the tip, nothing left waiting
+        Until(() => Children("UI Root/RankPanel/RankBox/Scroll View/Grid") == 0);
+        Assert.True(Shown("UI Root/RankPanel/RankBox/TipsLabel"));
+        Assert.False(Shown("UI Root/WaitLoadingPanel"));
+        Click("UI Root/RankPanel/BackButton");
+
         Account pia = Accounts.ForFacebook("p2", "Pia", 2);
         lock (Accounts.Lock)
         {
@@ -85,7 +94,6 @@ public class SocialTests : Play
             pia.Friends.Add(PlayerData.Instance.GameID);
             Accounts.Get(PlayerData.Instance.GameID).Friends.Add(pia.Id);
         }
-        const string grid = "UI Root/RankPanel/RankBox/Scroll View/Grid/";
         Click("UI Root/HallPanel_New/RankingButton");
         Until(() => Text(grid + "rankItem_1/nickNameLabel") == "Local User");
         Assert.Equal("Pia", Text(grid + "rankItem_0/nickNameLabel"));
