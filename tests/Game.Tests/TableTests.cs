@@ -170,8 +170,8 @@ public class TableTests : Play
         Assert.Contains(3, new[] { shown.Take(3), shown.Skip(3) }.Select(Aces));
         string loser = Text(pk + "Id_left") == me ? Text(pk + "Id_right") : Text(pk + "Id_left");
         Assert.Equal(0.6f, Alpha(Opponents.First(o => Text(o + "/PlayerName") == loser)));
-        string loserHead = pk + (Text(pk + "Id_left") == loser ? "headImg_left" : "headImg_right");
-        Until(() => EnginePlayer.FindPath(loserHead).GetComponent<UITexture>().alpha < 1, 3);
+        // The loser's head as the panel names it when it fades: an opponent may show the player again at once.
+        Until(() => EnginePlayer.FindPath(pk + (Text(pk + "Id_left") == me ? "headImg_right" : "headImg_left")).GetComponent<UITexture>().alpha < 1, 3);
         Until(() => !Shown("UI Root/PKPanel"), 6);
         Assert.True(Shown(Z + "winner"));
     }
