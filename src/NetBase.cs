@@ -157,9 +157,9 @@ public class NetBase
             while (mRecvOffset - offset >= 2)
             {
                 //first 2 bytes are the length
-                int length = (int)(
+                int length =
                 (mRecvBuffer[offset] << 8) |
-                mRecvBuffer[offset + 1]);
+                mRecvBuffer[offset + 1];
 
                 // A frame larger than the 2048-byte buffer could never be fully buffered and the
                 // loop would wait forever, so the connection is closed instead. The method returns
@@ -189,7 +189,7 @@ public class NetBase
                 // handlers see them in the order the server sent them.
                 lock (mMessageList) mMessageList.Add(result);
 
-                offset += (int)length;
+                offset += length;
             };
 
             //keep an incomplete message for the next receive
