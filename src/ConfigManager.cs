@@ -81,7 +81,7 @@ public class ConfigManager : MonoBehaviour
 					string[] LineData = webTextData[i].Split(',');
 					if(LineData.Length > 1 && LineData[0].Trim() != string.Empty && LineData[1].Trim() != string.Empty)
 					{
-						serverList.Add(LineData[0].ToString().Trim(),LineData[1].ToString().Trim());
+						serverList.Add(LineData[0].Trim(),LineData[1].Trim());
 					}
 				}
 			}
@@ -96,7 +96,7 @@ public class ConfigManager : MonoBehaviour
 				Debug.Log(item.Key+":"+item.Value);
 			}
 		ServerIP = serverList["Serverip"];
-            Port = (serverList["Port"]);
+            Port = serverList["Port"];
             ImageURL = serverList["ImageURL"];
             ImagePHPUrl = serverList["ImagePHPUrl"];
             ServerID = serverList["ServerID"];
