@@ -91,7 +91,7 @@ public class StartSceneManager : MonoBehaviour
         // there instead of waiting for 1.
         while (async.progress < 0.9f)
         {
-            toProgress = startProgress + (int)((async.progress * (1 - startProgress)) * 100);
+            toProgress = startProgress + (int)(async.progress * (1 - startProgress) * 100);
 
             // The bar moves one percent per frame, so it climbs smoothly even when the loader
             // jumps ahead.
