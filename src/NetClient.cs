@@ -78,9 +78,7 @@ public class NetClient : MonoBehaviour
     {
         if (myNetWork == null)
         {
-            string ip_2 = ConfigManager.ServerIP;
-            ip_2 = ip_2.Trim();
-            myNetWork = new MyNetWork(ip_2, int.Parse(ConfigManager.Port));
+            myNetWork = new MyNetWork(ConfigManager.ServerIP.Trim(), int.Parse(ConfigManager.Port));
             if (myNetWork != null)
             {
                 CheckHeartbeat();
