@@ -278,9 +278,9 @@ public class MyNetWork : NetBase
 
         else if (sProName == TConst.Proc.C2GGetRoomPlayerNum)
         {
-            int iNov1 = args[TConst.Param.num1].AsInt();
-            int iNov2 = args[TConst.Param.num2].AsInt();
-            int iNov3 = args[TConst.Param.num3].AsInt();
+            int iNum1 = args[TConst.Param.num1].AsInt();
+            int iNum2 = args[TConst.Param.num2].AsInt();
+            int iNum3 = args[TConst.Param.num3].AsInt();
         }
 
         else if (sProName == TConst.Proc.C2GSendNotify)
@@ -532,12 +532,12 @@ public class MyNetWork : NetBase
 		}
 		else if (sProName == TConst.Proc.C2SAddFriendRoom)      //这个协议是 由玩家邀请自己(也就是我)进入他的房间   这个协议是服务器发送回调
 		{
-			int iOnline = args[TConst.Param.result].AsInt();    //result值为1则代表成功进入好友房间
-			if (iOnline == 0)
+			int iRes = args[TConst.Param.result].AsInt();    //result值为1则代表成功进入好友房间
+			if (iRes == 0)
 			{
 				CongratsPanelManager.Instance.OpenCongratsPanel(LanguageData.LanguageWorked["FRIENDINVITE_content_error"], LanguageData.LanguageWorked["FRIENDINVITE_title_error"]);
 			}
-			else if (iOnline == 1)
+			else if (iRes == 1)
 			{
 				Common.isChangeRoom = 0;
 			}
@@ -570,14 +570,14 @@ public class MyNetWork : NetBase
 		else if (sProName == TConst.Proc.C2SFindRoom)
 		{
 			int iRoomid = args[TConst.Param.roomid].AsInt();
-			string sPassword = args[TConst.Param.name].AsString();
+			string sName = args[TConst.Param.name].AsString();
 			int iBasegold = args[TConst.Param.basegold].AsInt();
 
 			//0为不成功
 			if (iRoomid != 0)
 			{
 
-				CreatOrJoinRoomPanel.instance.OpenJoinRoom(iRoomid.ToString(), sPassword, iBasegold);
+				CreatOrJoinRoomPanel.instance.OpenJoinRoom(iRoomid.ToString(), sName, iBasegold);
 			}
 			else
 			{
@@ -1687,12 +1687,12 @@ public class MyNetWork : NetBase
 			int cards3 = args[TConst.Param.cards3].AsInt();
 			int iPos = args[TConst.Param.pos].AsInt();
 
-			int cards11 = args[TConst.Param.selfCards1].AsInt();
-			int cards22 = args[TConst.Param.selfCards2].AsInt();
-			int cards33 = args[TConst.Param.selfCards3].AsInt();
+			int selfCards1 = args[TConst.Param.selfCards1].AsInt();
+			int selfCards2 = args[TConst.Param.selfCards2].AsInt();
+			int selfCards3 = args[TConst.Param.selfCards3].AsInt();
 
             int[] loserIdArr = new int[] { cards1, cards2, cards3 };
-            int[] winnerIdArr = new int[] { cards11, cards22, cards33 };
+            int[] winnerIdArr = new int[] { selfCards1, selfCards2, selfCards3 };
 
             PKPanelManager.Instance.ShowPoker(winnerIdArr, loserIdArr);
 		}
@@ -1770,14 +1770,14 @@ public class MyNetWork : NetBase
             int cards2 = args[TConst.Param.cards2].AsInt();
             int cards3 = args[TConst.Param.cards3].AsInt();
 
-            int cards11 = args[TConst.Param.lose1].AsInt();
-            int cards22 = args[TConst.Param.lose2].AsInt();
-            int cards33 = args[TConst.Param.lose3].AsInt();
+            int lose1 = args[TConst.Param.lose1].AsInt();
+            int lose2 = args[TConst.Param.lose2].AsInt();
+            int lose3 = args[TConst.Param.lose3].AsInt();
 
             // The loser's cards are shown only when the first losing card is non-zero.
-            if (cards11 != 0)
+            if (lose1 != 0)
             {
-                int[] loseCardId = new int[] { cards11, cards22, cards33 };
+                int[] loseCardId = new int[] { lose1, lose2, lose3 };
                 ZhaJinHuaPanelManager.Instance.ShowLoserCardsOnOver(loserSeatID, loseCardId);
             }
 
@@ -1796,7 +1796,7 @@ public class MyNetWork : NetBase
 
             // A losing player who never looked asks the server for their cards, but only while
             // slot 3 is still in NeedPokerList.
-            if (ZhaJinHuaPanelManager.Instance.WinSeatId != Common.userSateId && !PlayerData.Instance.IsSeen && cards11 != 0)
+            if (ZhaJinHuaPanelManager.Instance.WinSeatId != Common.userSateId && !PlayerData.Instance.IsSeen && lose1 != 0)
             {
                 // Returning here also skips the SendSeeCards below.
                 if (!ZhaJinHuaPanelManager.Instance.NeedPokerList.Contains(3))
@@ -1891,7 +1891,7 @@ public class MyNetWork : NetBase
         Debug.Log("((seatid - sateID_DIF + 5) % 5) + 1 = " + ((seatid - sateID_DIF + 5) % 5 + 1));
 
         //判断是否是自己是庄家
-        bool isBanker = ((seatid - sateID_DIF + 5) % 5 + 1 == Common.userSateId) ? true : false;
+        bool isBanker = (seatid - sateID_DIF + 5) % 5 + 1 == Common.userSateId;
 
         ZhaJinHuaPanelManager.Instance.UpdateBankerIcon(isBanker, seatid);
     }
