@@ -37,42 +37,42 @@ public class GameInfoPanelManager : MonoBehaviour {
     public void OpenInfoPanel()
     {
         infoPanel.SetActive(true);
-        int num_1;
-        int num_2;
-        int num_3;
-        int num_4;
+        int boot;
+        int chaalMax;
+        int potMax;
+        int rounds;
         // Levels 2 and 3 multiply the chip values by 10 and 100, so a base of 5 shows 5, 50 and
         // 500.
         if (Common.gameLevel == 1)
         {
-            num_1 = Common.chipsBase;
-            num_2 = Common.chipsBaseMax;
-            num_3 = Common.chipsBaseTotal;
+            boot = Common.chipsBase;
+            chaalMax = Common.chipsBaseMax;
+            potMax = Common.chipsBaseTotal;
             // The round limit is the same at every level; only chip amounts are scaled.
-            num_4 = Common.blindMaxRounds;
+            rounds = Common.blindMaxRounds;
         }
         else if (Common.gameLevel == 2)
         {
-            num_1 = Common.chipsBase * 10;
-            num_2 = Common.chipsBaseMax * 10;
-            num_3 = Common.chipsBaseTotal * 10;
-            num_4 = Common.blindMaxRounds;
+            boot = Common.chipsBase * 10;
+            chaalMax = Common.chipsBaseMax * 10;
+            potMax = Common.chipsBaseTotal * 10;
+            rounds = Common.blindMaxRounds;
         }
         else if (Common.gameLevel == 3)
         {
-            num_1 = Common.chipsBase * 100;
-            num_2 = Common.chipsBaseMax * 100;
-            num_3 = Common.chipsBaseTotal * 100;
-            num_4 = Common.blindMaxRounds;
+            boot = Common.chipsBase * 100;
+            chaalMax = Common.chipsBaseMax * 100;
+            potMax = Common.chipsBaseTotal * 100;
+            rounds = Common.blindMaxRounds;
         }
         else
         {
-            num_1 = Common.chipsBase;
-            num_2 = Common.chipsBaseMax;
-            num_3 = Common.chipsBaseTotal;
-            num_4 = Common.blindMaxRounds;
+            boot = Common.chipsBase;
+            chaalMax = Common.chipsBaseMax;
+            potMax = Common.chipsBaseTotal;
+            rounds = Common.blindMaxRounds;
         }
-        UpdateInfoShow(num_1, num_2, num_3, num_4);
+        UpdateInfoShow(boot, chaalMax, potMax, rounds);
     }
 
     private void CloseInfoPanel()
@@ -80,12 +80,12 @@ public class GameInfoPanelManager : MonoBehaviour {
         infoPanel.SetActive(false);
     }
 
-    private void UpdateInfoShow(int num_1, int num_2, int num_3, int num_4)
+    private void UpdateInfoShow(int boot, int chaalMax, int potMax, int rounds)
     {
-        bootAmount.text = num_1.ToString();
-        chaalLimit.text = num_2.ToString();
-        PotLimit.text = num_3.ToString();
-        maxRounds.text = num_4.ToString();
+        bootAmount.text = boot.ToString();
+        chaalLimit.text = chaalMax.ToString();
+        PotLimit.text = potMax.ToString();
+        maxRounds.text = rounds.ToString();
     }
 	// Use this for initialization
 	void Start () {
