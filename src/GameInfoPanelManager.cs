@@ -43,7 +43,7 @@ public class GameInfoPanelManager : MonoBehaviour {
         int rounds;
         // Levels 2 and 3 multiply the chip values by 10 and 100, so a base of 5 shows 5, 50 and
         // 500.
-        if (Common.gameLevel == 1)
+        if (Common.gameLevel == (int)Common.GameLevel.Primary)
         {
             boot = Common.chipsBase;
             chaalMax = Common.chipsBaseMax;
@@ -51,14 +51,14 @@ public class GameInfoPanelManager : MonoBehaviour {
             // The round limit is the same at every level; only chip amounts are scaled.
             rounds = Common.blindMaxRounds;
         }
-        else if (Common.gameLevel == 2)
+        else if (Common.gameLevel == (int)Common.GameLevel.Middle)
         {
             boot = Common.chipsBase * 10;
             chaalMax = Common.chipsBaseMax * 10;
             potMax = Common.chipsBaseTotal * 10;
             rounds = Common.blindMaxRounds;
         }
-        else if (Common.gameLevel == 3)
+        else if (Common.gameLevel == (int)Common.GameLevel.Advanced)
         {
             boot = Common.chipsBase * 100;
             chaalMax = Common.chipsBaseMax * 100;

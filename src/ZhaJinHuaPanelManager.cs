@@ -353,13 +353,13 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				// Table limits scale by level. Level 2 is ×10 and level 3 is ×100; for example,
 				// chipsBase 100 gives 1000 or 10000. Any other level keeps the previous static
 				// values.
-				if (Common.gameLevel == 1) {//根据不同的游戏场初始化页面筹码显示
+				if (Common.gameLevel == (int)Common.GameLevel.Primary) {//根据不同的游戏场初始化页面筹码显示
 						leastChipsNum = Common.chipsBase;
 						maxChipsNum = Common.maxChipsNum;
-				} else if (Common.gameLevel == 2) {
+				} else if (Common.gameLevel == (int)Common.GameLevel.Middle) {
 						leastChipsNum = Common.chipsBase * 10;
 						maxChipsNum = Common.maxChipsNum * 10;
-				} else if (Common.gameLevel == 3) {
+				} else if (Common.gameLevel == (int)Common.GameLevel.Advanced) {
 						leastChipsNum = Common.chipsBase * 100;
 						maxChipsNum = Common.maxChipsNum * 100;
 				}
