@@ -29,10 +29,10 @@ public class PokerItem : MonoBehaviour
     }
 
     /// <summary>
-    /// x picks the rank sprite and y the suit. Suits 1 and 3 use the black rank set and any other
-    /// suit uses the red set. For example, x=5, y=2 gives "card_r_5".
+    /// rank picks the rank sprite and suit the suit. Suits 1 and 3 use the black rank set and any
+    /// other suit uses the red set. For example, rank=5, suit=2 gives "card_r_5".
     /// </summary>
-    public void SeePoker(int x, int y)
+    public void SeePoker(int rank, int suit)
     {
         poker.spriteName = "card_u";
 
@@ -45,16 +45,16 @@ public class PokerItem : MonoBehaviour
             pokerIcon_l.transform.gameObject.SetActive(true);
         }
 
-        if(y == 1||y == 3)
+        if(suit == 1||suit == 3)
         {
-            pokerIcon_Num.spriteName = "card_b_" + x;
+            pokerIcon_Num.spriteName = "card_b_" + rank;
         }
         else
         {
-            pokerIcon_Num.spriteName = "card_r_" + x;
+            pokerIcon_Num.spriteName = "card_r_" + rank;
         }
-        pokerIcon_m.spriteName = "card_" + y;
-        pokerIcon_l.spriteName = "card_" + y;
+        pokerIcon_m.spriteName = "card_" + suit;
+        pokerIcon_l.spriteName = "card_" + suit;
     }
 
     void Update ()

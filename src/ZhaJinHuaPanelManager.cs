@@ -1368,13 +1368,13 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 						if (cardList != null && cardList.Count == 3) {
 								for (int i = 0; i < cardList.Count; i++) {
 										// Each card code has 1000 subtracted. The tens give the
-										// shape and the units give the point. Worked example: 1034
-										// gives shape 3 and point 4. The list must have at least
+										// rank and the units give the suit. Worked example: 1034
+										// gives rank 3 and suit 4. The list must have at least
 										// three entries.
-										int shape = (list [i] - 1000) / 10;
-										int pointnum = (list [i] - 1000) % 10;
+										int rank = (list [i] - 1000) / 10;
+										int suit = (list [i] - 1000) % 10;
 										if (cardList [i] != null) {
-												cardList [i].GetComponent <PokerItem> ().SeePoker (shape, pointnum);
+												cardList [i].GetComponent <PokerItem> ().SeePoker (rank, suit);
 												cardList [i].transform.localScale = new Vector3 (1, 1, 0f);
 
 										}				
@@ -1670,9 +1670,9 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 		{
 				List<GameObject> uc = OtherPlayerData.Instance.GetCardsByPlayer (id);
 				for (int i = 0; i < uc.Count; i++) {
-						int shape = (arr [i] - 1000) / 10;
-						int pointnum = (arr [i] - 1000) % 10;
-						uc [i].transform.GetComponent <PokerItem> ().SeePoker (shape, pointnum);
+						int rank = (arr [i] - 1000) / 10;
+						int suit = (arr [i] - 1000) % 10;
+						uc [i].transform.GetComponent <PokerItem> ().SeePoker (rank, suit);
 				}
 				seeButton.SetActive (false);//说明玩家已经阅读过了
 		}
@@ -1724,9 +1724,9 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 						}						
 				}
 				for (int i = 0; i < uc.Count; i++) {
-						int shape = (arr [i] - 1000) / 10;
-						int pointnum = (arr [i] - 1000) % 10;
-						uc [i].transform.GetComponent <PokerItem> ().SeePoker (shape, pointnum);
+						int rank = (arr [i] - 1000) / 10;
+						int suit = (arr [i] - 1000) % 10;
+						uc [i].transform.GetComponent <PokerItem> ().SeePoker (rank, suit);
 				}
 
 		}
