@@ -85,7 +85,7 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 		List<int> playerSeat_wait = new List<int> ();
 
 		//筹码移动动画
-		int chipnum = 1;
+		int betType = 1;
 		public GameObject chipsPrefabs;
 		GameObject chipsBox;
 
@@ -476,14 +476,14 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				GameObject _obj = NGUITools.AddChild (chipsBox, chipsPrefabs);
 				// The label source depends on the case. An explicit gold amount wins. Otherwise
 				// other seats use their own bet label, and the local seat (3) uses the raise label
-				// if the last own action was a raise (chipnum 2), or else the chaal label.
+				// if the last own action was a raise (betType 2), or else the chaal label.
 				_obj.transform.FindChild ("BetCount").GetComponent <UILabel> ().text = Common.chipsStart + "";
 				if (gold.Trim () != string.Empty) {
 						_obj.transform.FindChild ("BetCount").GetComponent <UILabel> ().text = gold;
 				} else if (index != 3) {
 						Debug.Log ("播放筹码动画的玩家是：" + anipos);
 						_obj.transform.FindChild ("BetCount").GetComponent <UILabel> ().text = zhaJinHuaPanel.transform.FindChild (anipos).gameObject.transform.FindChild ("BetBg/BetCount").GetComponent <UILabel> ().text;
-				} else if (chipnum == 2) {
+				} else if (betType == 2) {
 						_obj.transform.FindChild ("BetCount").GetComponent <UILabel> ().text = raiseLabel.text;
 				} else {
 						_obj.transform.FindChild ("BetCount").GetComponent <UILabel> ().text = chaalLabel.text;
@@ -622,12 +622,12 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 						// or less, a seen player at 4 × chipsStart or less. Worked example: with
 						// chipsStart 100, a seen player with 400 chips gets only the all-in
 						// button.
-						int num = Common.chipsStart * 2;
+						int allInLimit = Common.chipsStart * 2;
 						if (PlayerData.Instance.IsSeen) {
-								num = Common.chipsStart * 4;
+								allInLimit = Common.chipsStart * 4;
 						}
-						if (PlayerData.Instance.GoldNum <= num) {
-								Debug.LogWarning ("开启血拼状态   " + Common.chipsStart + "      " + num + "       " + PlayerData.Instance.GoldNum);
+						if (PlayerData.Instance.GoldNum <= allInLimit) {
+								Debug.LogWarning ("开启血拼状态   " + Common.chipsStart + "      " + allInLimit + "       " + PlayerData.Instance.GoldNum);
 								allInBox.SetActive (true);
 								chaalBox.SetActive (false);
 								showButton.GetComponent <UIButton> ().state = UIButtonColor.State.Disabled;
@@ -876,20 +876,20 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				if (isAllIn) {//点击allin
 						NetClient.Instance.SendAllIn ();
 				} else {	
-						// chipnum records whether the last own bet was a chaal (1) or a raise (2).
+						// betType records whether the last own bet was a chaal (1) or a raise (2).
 						// ChipsAnimation reads it to pick which label to show.
-						chipnum = 1;//点击chaal
-						NetClient.Instance.SendChaalCards (chipnum);
+						betType = 1;//点击chaal
+						NetClient.Instance.SendChaalCards (betType);
 				}
 		}
 
 		void AddButtonClick (GameObject go)
 		{
 				// A raise larger than the player's chips is ignored without any message.
-				int num = int.Parse (raiseLabel.text);
-				if (num <= PlayerData.Instance.GoldNum) {
-						chipnum = 2;
-						NetClient.Instance.SendChaalCards (chipnum);	
+				int raise = int.Parse (raiseLabel.text);
+				if (raise <= PlayerData.Instance.GoldNum) {
+						betType = 2;
+						NetClient.Instance.SendChaalCards (betType);	
 				}
 		}
 
@@ -924,13 +924,13 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 						raiseButton.GetComponent <UIButton> ().state = UIButtonColor.State.Disabled;						
 						raiseButton.GetComponent <BoxCollider> ().enabled = false;		
 				}
-				int num = Common.chipsStart * 2;
+				int allInLimit = Common.chipsStart * 2;
 				if (PlayerData.Instance.IsSeen) {
-						num = Common.chipsStart * 4;
+						allInLimit = Common.chipsStart * 4;
 				}
 			
-				if (PlayerData.Instance.GoldNum <= num) {
-						Debug.LogWarning ("开启血拼状态   " + Common.chipsStart + "      " + num + "       " + PlayerData.Instance.GoldNum);
+				if (PlayerData.Instance.GoldNum <= allInLimit) {
+						Debug.LogWarning ("开启血拼状态   " + Common.chipsStart + "      " + allInLimit + "       " + PlayerData.Instance.GoldNum);
 						allInBox.SetActive (true);
 						chaalBox.SetActive (false);
 						showButton.GetComponent <UIButton> ().state = UIButtonColor.State.Disabled;
