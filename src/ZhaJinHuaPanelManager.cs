@@ -763,19 +763,17 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 		/// </summary>
 		public int GetPotText ()
 		{				
-				string text = potText.text;
-				return int.Parse (text);
+				return int.Parse (potText.text);
 		}
 
 		//根据位置查找玩家
 		public PlayerInfoShow SelectPlayerInfoByPos (int seat)
 		{
 				// Returns null when no seat matches. seat is the server seat stored in SeatPos.
-				int serviceSeat = seat;
 				Debug.Log ("查找服务器位置为：" + seat);
 				for (int i = 1; i <= playerInfoList.Count; i++) {
 						PlayerInfoShow pis = playerInfoList [i].GetComponent <PlayerInfoShow> ();						
-						if (pis.SeatPos == serviceSeat) {
+						if (pis.SeatPos == seat) {
 								return pis;
 						}
 				}
@@ -784,10 +782,9 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 		//根据服务器发来的玩家ID查找玩家
 		public PlayerInfoShow SelectPlayerInfoByID (int playid)
 		{
-				int playerid = playid;				
 				for (int i = 1; i <= playerInfoList.Count; i++) {
 						PlayerInfoShow pis = playerInfoList [i].GetComponent <PlayerInfoShow> ();						
-						if (pis.PlayerID == playerid) {
+						if (pis.PlayerID == playid) {
 								return pis;
 						}
 				}
@@ -816,11 +813,10 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				// marks the seat as out of play. Scale is reset because LoserScreenShow shrinks
 				// losers to 0.8.
 				Debug.Log ("删除离开座位玩家数据的 ID是：" + playid);
-				int playerid = playid;
 				Debug.Log ("遍历剩余玩家的数量为：" + playerInfoList.Count);
 				for (int i = 1; i <= playerInfoList.Count; i++) {
 						PlayerInfoShow pis = playerInfoList [i].GetComponent <PlayerInfoShow> ();												
-						if (pis.PlayerID == playerid) {//播放玩家离开动画
+						if (pis.PlayerID == playid) {//播放玩家离开动画
 								playerInfoList [i].transform.localScale = new Vector3 (1f, 1f, 1f);
 								playerInfoList [i].SetActive (false);
 								string anipos = playerInfoList [i].name.Replace ("PlayerInfo_", string.Empty);
@@ -1078,8 +1074,7 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 						// The cards are spaced 15 apart. Cards 1 and 3 drop by 2. The angles are
 						// 15, 0 and -15 degrees.
 						card.transform.localPosition = new Vector3 (startpos.x + (i - 1) * 15, startpos.y - i % 2 * 2, startpos.z);
-						Vector3 index = new Vector3 (0, 0, 30 - i * 15);
-						card.transform.Rotate (index, Space.Self);
+						card.transform.Rotate (new Vector3 (0, 0, 30 - i * 15), Space.Self);
 						Debug.Log ("手牌角度：" + card.transform.rotation);
 						OtherPlayerData.Instance.AddCardsFromPos (seatid, card.gameObject);
 
@@ -1604,8 +1599,7 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 						if (PlayerData.Instance.GetPlayerInfo (playerid) == null) {
 								askingName.text = "  **  ";
 						}	
-						PlayerInfo player = new PlayerInfo ();
-						player = PlayerData.Instance.GetPlayerInfo (playerid);
+						PlayerInfo player = PlayerData.Instance.GetPlayerInfo (playerid);
 						if (player != null) {
 								askingName.text = player.nickName;
 						}
@@ -1862,7 +1856,6 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				}
 				//显示投掷的道具动画
 				gift_clone = NGUITools.AddChild (animBox, giftobj);
-				string anima = giftId + "0001";
 				TweenPosition tps = gift_clone.GetComponent <TweenPosition> ();					
 				// The passed ids are server seats. They are mapped to client seats before indexing
 				// imgPosition.
