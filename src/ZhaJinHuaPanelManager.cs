@@ -1970,9 +1970,9 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 
 		void InvitePlayerToRoom(GameObject go){
 
-		// A login type of 0 fetches the friend list for inviting, while a guest is asked to log in
+		// A Facebook login fetches the friend list for inviting, while a guest is asked to log in
 		// with Facebook.
-		if((int)Common.logintype == 0){
+		if(Common.logintype == Common.LoginType.FaceBook){
 			Common.clickFriendType = 2;
 			NetClient.Instance.SendC2GGetFriend ();
 		}
