@@ -1728,24 +1728,24 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 		/// <summary>
 		/// Sets the poke.
 		/// </summary>
-		public void SetPoke (GameObject go, int i)
+		public void SetPoke (GameObject go, int depthOffset)
 		{			
 				// The offset is added to the current depth, so calling twice adds twice. The card
 				// needs at least three child sprites.
-				go.GetComponent <UISprite> ().depth += i;
-				go.transform.GetChild (0).GetComponent <UISprite> ().depth += i;
-				go.transform.GetChild (1).GetComponent <UISprite> ().depth += i;
-				go.transform.GetChild (2).GetComponent <UISprite> ().depth += i;
+				go.GetComponent <UISprite> ().depth += depthOffset;
+				go.transform.GetChild (0).GetComponent <UISprite> ().depth += depthOffset;
+				go.transform.GetChild (1).GetComponent <UISprite> ().depth += depthOffset;
+				go.transform.GetChild (2).GetComponent <UISprite> ().depth += depthOffset;
 		}
 
 		//胜利动画，通过数字判断谁赢，获得相应玩家的位置
-		public void PlayWinnerAnimation (int x)
+		public void PlayWinnerAnimation (int seatid)
 		{
 				if (isSwitch) {
 						return;
 				}
 				AudioSourceManager.Instance.PlayEffectSound ("Win");
-				switch (x) {
+				switch (seatid) {
 				case 1:
 						winner.transform.localPosition = player_1.transform.localPosition - new Vector3 (10, 0f, 0f);
 						break;
@@ -1859,9 +1859,9 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				TweenPosition tps = gift_clone.GetComponent <TweenPosition> ();					
 				// The passed ids are server seats. They are mapped to client seats before indexing
 				// imgPosition.
-				int after = PlayerData.Instance.GetPlayerInfoBySeverid (seatid_1).clientid;//client发起者的位置
+				int fromSeat = PlayerData.Instance.GetPlayerInfoBySeverid (seatid_1).clientid;//client发起者的位置
 				int to = PlayerData.Instance.GetPlayerInfoBySeverid (seatid_2).clientid;//被送道具的位置
-				tps.from = Common.imgPosition [after];			 			
+				tps.from = Common.imgPosition [fromSeat];			 			
 				tps.to = Common.imgPosition [to];				
 				tps.PlayForward ();	
 				StartCoroutine (DestryGiftObj (gift_clone, giftId,seatid_2,soundsName));										
@@ -1887,8 +1887,8 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				GameObject gift = NGUITools.AddChild (animBox, giftAnimation);
 				gift.GetComponent <UISprite> ().spriteName = animation + "0001";
 				UISpriteAnimation usa = gift.GetComponent <UISpriteAnimation> ();		
-				int after = PlayerData.Instance.GetPlayerInfoBySeverid (seat).clientid;
-				gift.transform.localPosition = Common.imgPosition [after];
+				int clientSeat = PlayerData.Instance.GetPlayerInfoBySeverid (seat).clientid;
+				gift.transform.localPosition = Common.imgPosition [clientSeat];
 				usa.framesPerSecond = 8;
 				usa.namePrefix = animation;			
 				gift.SetActive (true);
@@ -1953,8 +1953,8 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				gift.GetComponent <UISprite> ().spriteName = giftId + "_1";
 				UISpriteAnimation usa = gift.GetComponent <UISpriteAnimation> ();
 				//传入的sit是服务器  人物座位 在界面不对应！
-				int after = PlayerData.Instance.GetPlayerInfoBySeverid (sit).clientid;
-				gift.transform.localPosition = Common.imgPosition [after];
+				int clientSeat = PlayerData.Instance.GetPlayerInfoBySeverid (sit).clientid;
+				gift.transform.localPosition = Common.imgPosition [clientSeat];
 				usa.framesPerSecond = 6;
 				usa.namePrefix = giftId;
 				//绘制表情  
