@@ -10,12 +10,12 @@ public class PKPanelManager : MonoBehaviour {
 	UITexture headImg_left;
 	UITexture headImg_right;
 	UISprite sprite;
-	PokerItem[] lists;
+	PokerItem[] pokers;
 	GameObject pokerBox;
 	UILabel id_left;
 	UILabel id_right;
 	int winner = 0;
-	int myWINER;
+	int winSeat;
 	public int falseHeadImg = 1;
 	int gameSateId_w = 1000;
 	void Awake(){
@@ -27,7 +27,7 @@ public class PKPanelManager : MonoBehaviour {
 		id_left = pkPanel.transform.FindChild("Id_left").GetComponent<UILabel>();
 		id_right = pkPanel.transform.FindChild("Id_right").GetComponent<UILabel>();
 		pokerBox = pkPanel.transform.FindChild("PokerBox").gameObject; 
-		lists = pokerBox.GetComponentsInChildren<PokerItem>(true);
+		pokers = pokerBox.GetComponentsInChildren<PokerItem>(true);
 		winner = 0;
 		
 	}
@@ -54,12 +54,12 @@ public class PKPanelManager : MonoBehaviour {
        for(int i = 0; i < 3; i++ ) {
             int loseId = (loseList[i] - 1000) / 10;
             int loseType = (loseList[i] - 1000) % 10;
-            lists[i].SeePoker(loseId,loseType);
+            pokers[i].SeePoker(loseId,loseType);
        }
 	   for(int i = 0; i < 3; i++ ) {
             int winId = (winList[i] - 1000) / 10;
             int winType = (winList[i] - 1000) % 10;
-            lists[i+3].SeePoker(winId,winType);
+            pokers[i+3].SeePoker(winId,winType);
        } 
        pokerBox.SetActive(true);
    }
@@ -67,8 +67,8 @@ public class PKPanelManager : MonoBehaviour {
    /// Clears all card slots before the animation so no cards from a previous comparison remain.
    /// </summary>
    void ShowPokerOther(){//检查是否比别人晚开始比牌,晚开始的话，需要将已经显示的牌情况
-        for(int i = 0; i < lists.Length; i++){
-            lists[i].ClearPoker();
+        for(int i = 0; i < pokers.Length; i++){
+            pokers[i].ClearPoker();
         }
         pokerBox.SetActive(true);
    }
@@ -108,7 +108,7 @@ public class PKPanelManager : MonoBehaviour {
    public void OpenPKPanel(int win,int fall,int betweenNum) {
 	   ChatPanel.instance.CloseChatPanel();
 	   ProFilePanelManager.Instance.CloseProFilePanel();
-	   myWINER = win;
+	   winSeat = win;
 	   // Table position of the winner, e.g. win 2 with betweenNum 4 gives (2-4+5)%5+1 = 4.
 	   gameSateId_w = (win - betweenNum + 5) % 5 +1;//赢的人在桌子上的位置
 	   Debug.Log("赢的玩家位置："+ gameSateId_w);
