@@ -85,25 +85,25 @@ public class OtherPlayerData  {
     /// <summary>
     /// Positions outside 1 to 5 are ignored without an error.
     /// </summary>
-    public void AddCardsFromPos(int pos, GameObject str)
+    public void AddCardsFromPos(int pos, GameObject card)
     {
         Debug.Log("给座位为：" + pos + " 的玩家添加手牌");
         switch (pos)
         {
             case 1:
-                playerCards_1.Add(str);
+                playerCards_1.Add(card);
                 break;
             case 2:
-                playerCards_2.Add(str);
+                playerCards_2.Add(card);
                 break;
             case 3:
-                playerCards_3.Add(str);
+                playerCards_3.Add(card);
                 break;
             case 4:
-                playerCards_4.Add(str);
+                playerCards_4.Add(card);
                 break;
             case 5:
-                playerCards_5.Add(str);
+                playerCards_5.Add(card);
                 break;
             default:
                 break;
@@ -138,9 +138,9 @@ public class OtherPlayerData  {
     /// <summary>
     /// Returns the live list, not a copy, and returns null for positions outside 1 to 5.
     /// </summary>
-    public List<GameObject> GetCardsByPlayer(int id)
+    public List<GameObject> GetCardsByPlayer(int pos)
     {
-        switch (id)
+        switch (pos)
         {
             case 1:
                 return playerCards_1;
@@ -172,16 +172,16 @@ public class OtherPlayerData  {
     /// <returns></returns>
     public int HaveCardsNum()
     {
-        int s = 0;
+        int count = 0;
         int[] all = { playerCards_1.Count, playerCards_2.Count, playerCards_3.Count, playerCards_4.Count, playerCards_5.Count };
         for (int i = 0; i < all.Length; i++)
         {
             if (all[i] > 0)
             {
-                s++;
+                count++;
             }
         }
-        return s;
+        return count;
     }
 
     /// <summary>
@@ -190,16 +190,16 @@ public class OtherPlayerData  {
     /// <returns></returns>
     public int GetHaveCardsPlayer()
     {
-        int s = 0;
+        int lastPos = 0;
         int[] all = { playerCards_1.Count, playerCards_2.Count, playerCards_3.Count, playerCards_4.Count, playerCards_5.Count };
         for (int i = 0; i < all.Length; i++)
         {
             if (all[i] > 0)
             {
-                s = i + 1;
+                lastPos = i + 1;
             }
         }
-        return s;
+        return lastPos;
     }
 
     int[] showPlayerCardsList = new int[3];
