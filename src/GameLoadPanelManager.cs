@@ -9,7 +9,7 @@ public class GameLoadPanelManager : MonoBehaviour {
     private GameObject panel;
     private UISprite progressSprite;
 
-    private float tempTime;
+    private float timeLeft;
     private float time = 1.5f;
     void Awake()
     {
@@ -22,7 +22,7 @@ public class GameLoadPanelManager : MonoBehaviour {
     public void OpenLoading()
     {
         // Calling this again while open restarts the full 1.5 s.
-        tempTime = time;
+        timeLeft = time;
         panel.SetActive(true);
     }
 	// Use this for initialization
@@ -36,8 +36,8 @@ public class GameLoadPanelManager : MonoBehaviour {
         {
             return;
         }
-        tempTime -=  Time.deltaTime;
-        if (tempTime <= 0)
+        timeLeft -=  Time.deltaTime;
+        if (timeLeft <= 0)
         {
             panel.SetActive(false);
             // The flag is cleared only after the timeout, so it stays set for as long as the cover
