@@ -340,7 +340,7 @@ public class PlayerInfoShow : MonoBehaviour
             }
             else
             {
-                countDownBg.GetComponent<UISprite>().fillAmount = 1-countDownTime/Common.countDown; ;
+                countDownBg.GetComponent<UISprite>().fillAmount = 1-countDownTime/Common.countDown;
             }
         }
 
