@@ -221,22 +221,22 @@ public class ProFilePanelManager : MonoBehaviour {
 		switch (str)
 		{
 		case "Rose":
-			index = 1;
+			index = (int)Common.Props.Rose;
 			break;
 		case "Egg":
-			index = 2;
+			index = (int)Common.Props.Egg;
 			break;
 		case "Beer":
-			index = 3;
+			index = (int)Common.Props.Beer;
 			break;
 		case "FeiZao":
-			index = 4;
+			index = (int)Common.Props.FeiZao;
 			break;
 		case "KouHong":
-			index = 5;
+			index = (int)Common.Props.KouHong;
 			break;
 		case "FanQie":
-			index = 6;
+			index = (int)Common.Props.FanQie;
 			break;
 		default:
 			index = 0;
