@@ -1344,14 +1344,14 @@ public class MyNetWork : NetBase
 							if (isFirstChip && OtherPlayerData.Instance.playerState[2] != (int)TConst.GameState.quit)
 							{
 								int baseChip = Common.chipsBase;
-								if (Common.gameLevel == 2)
+								if (Common.gameLevel == (int)Common.GameLevel.Middle)
 								{
 									// The ante shown scales with the room level: level 2 gives
 									// chipsBase×10 and level 3 gives chipsBase×100. Example:
 									// chipsBase 50 at level 3 shows 5000.
 									baseChip = Common.chipsBase * 10;
 								}
-								else if (Common.gameLevel == 3)
+								else if (Common.gameLevel == (int)Common.GameLevel.Advanced)
 								{
 									baseChip = Common.chipsBase * 100;
 								}
