@@ -53,8 +53,7 @@ public class ActivityPanelManager : MonoBehaviour
 
     public void UpdateChipsLabel()
     {
-        long num = PlayerData.Instance.GoldNum;
-        chipsLabel.text = num.ToString();
+        chipsLabel.text = PlayerData.Instance.GoldNum.ToString();
         redeemLabel.text = PlayerData.Instance.Coupon.ToString();
     }
 

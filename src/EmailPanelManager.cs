@@ -122,8 +122,7 @@ public class EmailPanelManager : MonoBehaviour
 
     public void UpdateChipsLabel()
     {
-        long Num = PlayerData.Instance.GoldNum;
-        chipsLabel.text = Num.ToString();
+        chipsLabel.text = PlayerData.Instance.GoldNum.ToString();
         redeemLabel.text = PlayerData.Instance.Coupon.ToString();
     }
 

@@ -229,8 +229,7 @@ public class RankPanelManager : MonoBehaviour {
 
 	public void UpdateChipsLabel()
 	{
-		long chips = PlayerData.Instance.GoldNum;
-		chipsLabel.text = chips.ToString ();
+		chipsLabel.text = PlayerData.Instance.GoldNum.ToString ();
 		redeemLabel.text = PlayerData.Instance.Coupon.ToString ();
 	}
 

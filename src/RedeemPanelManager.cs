@@ -173,8 +173,7 @@ public class RedeemPanelManager : MonoBehaviour {
     //更新数目
     public void UpdateChipsNum()
     {
-        long chipsNum = PlayerData.Instance.GoldNum;
-        chipsCountLabel.text = chipsNum.ToString();
+        chipsCountLabel.text = PlayerData.Instance.GoldNum.ToString();
 
         redeemCountLabel.text = PlayerData.Instance.Coupon.ToString();
     }

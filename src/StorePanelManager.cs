@@ -229,8 +229,7 @@ public class StorePanelManager : MonoBehaviour
 
     public void UpdateChipsNum()
     {
-        long temp = PlayerData.Instance.GoldNum;
-        chipsCountText.text = temp.ToString();
+        chipsCountText.text = PlayerData.Instance.GoldNum.ToString();
         redeemCountText.text = PlayerData.Instance.Coupon.ToString();
     }
 
