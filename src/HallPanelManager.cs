@@ -263,9 +263,7 @@ public class HallPanelManager : MonoBehaviour
 
     private void OpenTipsPanel() {
         
-        string noticeTitle = Common.noticeTitle; ;
-        string noticeContent =  Common.noticeContent;
-        TipsPanelManager.Instance.OpenTipsPanel(noticeTitle, noticeContent, true);
+        TipsPanelManager.Instance.OpenTipsPanel(Common.noticeTitle, Common.noticeContent, true);
     }
 
     private void InitPlayerInfo()

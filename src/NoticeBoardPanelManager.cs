@@ -68,8 +68,7 @@ public class NoticeBoardPanelManager : MonoBehaviour {
 	}
 	
 	void Start () {
-		EventDelegate ed = new EventDelegate(this,"OnTweenFinish");
-		tween.AddOnFinished (ed);
+		tween.AddOnFinished (new EventDelegate(this,"OnTweenFinish"));
 		// Places the label just off the right edge: half its width plus half the viewport plus 1
 		// pixel.
 		contentText.transform.localPosition = new Vector3 (contentText.width / 2 + scrollView.width / 2f+1,0,0);
@@ -144,8 +143,7 @@ public class NoticeBoardPanelManager : MonoBehaviour {
             TipsPanelManager.Instance.OpenTipsPanel("WARNING","Content cannot be empty",true);
             return;
         }
-        string content = messageLabel.value;
-        NetClient.Instance.SendNotify(content);
+        NetClient.Instance.SendNotify(messageLabel.value);
         hornBox.SetActive(false);
     }
     void CancelButtonOnClick(GameObject go){

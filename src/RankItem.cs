@@ -22,7 +22,6 @@ public class RankItem : MonoBehaviour
 
     public void UpdateRankItemText(Rank rankInfo)
     {
-        string tmpStr = rankInfo.rankNum.ToString();
         // Ranks 1 to 3 show a medal sprite "ranking_N" instead of the "No.N" text.
         if (rankInfo.rankNum <= 3)
         {
@@ -33,7 +32,7 @@ public class RankItem : MonoBehaviour
         else
         {
             rankIcon.gameObject.SetActive(false);
-            rankLabel.text = "No." + tmpStr;
+            rankLabel.text = "No." + rankInfo.rankNum;
             rankLabel.gameObject.SetActive(true);
         }
         nickNameLabel.text = rankInfo.nickName;
