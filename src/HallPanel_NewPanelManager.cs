@@ -444,7 +444,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
     {
         // "N0" adds group separators and drops decimals, so 1234567 shows as "1,234,567" in the
         // current culture.
-        playerChipsCountText.text =string.Format("{0:N0}", decimal.Parse( PlayerData.Instance.GoldNum.ToString()));
+        playerChipsCountText.text =string.Format("{0:N0}", PlayerData.Instance.GoldNum);
         // The fund panel opens automatically only while Alms is below 3, so at most three
         // auto-prompts while chips are under 1000.
         if (PlayerData.Instance.GoldNum < 1000 && PlayerData.Instance.Alms < 3)

@@ -36,9 +36,9 @@ public class RankItem : MonoBehaviour
             rankLabel.gameObject.SetActive(true);
         }
         nickNameLabel.text = rankInfo.nickName;
-        // Goes through decimal so chips print with group separators and no decimals, for example
-        // 1234567 becomes "1,234,567" under the current culture.
-        chipsLabel.text = string.Format("{0:N0}", decimal.Parse(rankInfo.chips.ToString()));
+        // Chips print with group separators and no decimals, for example 1234567 becomes
+        // "1,234,567" under the current culture.
+        chipsLabel.text = string.Format("{0:N0}", rankInfo.chips);
         // Odd ranks show the background, which gives alternating row shading.
         if(rankInfo.rankNum%2 ==1)
         {
