@@ -220,7 +220,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
 
             OnlineAwardSprite.GetComponent<UIButton>().normalSprite = "btn_chips_open";
 
-            onlinerewardNum.GetComponent<UISprite>().spriteName = rewardSprite;
+            onlinerewardNum.spriteName = rewardSprite;
         }
         else
         {

@@ -16,10 +16,10 @@ public class LoginTipsPanelManager : MonoBehaviour {
     {
         Instance = this;
         loginTipsPanel = GameObject.Find("UI Root").transform.Find("LoginTipsPanel").gameObject;
-        loginBox = loginTipsPanel.gameObject.transform.Find("LoginBox").gameObject;
-        loginBoxCloseButton = loginBox.gameObject.transform.Find("CloseButton").gameObject;
+        loginBox = loginTipsPanel.transform.Find("LoginBox").gameObject;
+        loginBoxCloseButton = loginBox.transform.Find("CloseButton").gameObject;
         UIEventListener.Get(loginBoxCloseButton).onClick += LoginBoxCloseButtonClick;
-        loginButton = loginBox.gameObject.transform.Find("LoginButton").gameObject;
+        loginButton = loginBox.transform.Find("LoginButton").gameObject;
         UIEventListener.Get(loginButton).onClick += FaceBookLoginClick;
     }
 

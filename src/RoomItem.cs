@@ -29,7 +29,7 @@ public class RoomItem : MonoBehaviour
         number.text = data.number.ToString();
         // The displayed room number is the real ID offset by 10000, so room 7 shows as "10007".
         // The raw ID is kept separately for joining.
-        roomid.text = ((10000 + data.roomid)).ToString();
+        roomid.text = (10000 + data.roomid).ToString();
         roomidTrue = data.roomid;
     }
 

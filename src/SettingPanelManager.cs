@@ -240,13 +240,13 @@ public class SettingPanelManager : MonoBehaviour {
         backGround.SetActive(true);
 
         //音乐
-        musicButton.GetComponent<UIButton>().normalSprite = (PlayerPrefs.GetFloat("MusicVolume")) != 1 ? "on" : "off";
+        musicButton.GetComponent<UIButton>().normalSprite = PlayerPrefs.GetFloat("MusicVolume") != 1 ? "on" : "off";
 
         //声效
-        soundEffectButton.GetComponent<UIButton>().normalSprite = (PlayerPrefs.GetFloat("SoundEffectVolume")) != 1 ? "on" : "off";
+        soundEffectButton.GetComponent<UIButton>().normalSprite = PlayerPrefs.GetFloat("SoundEffectVolume") != 1 ? "on" : "off";
 
         //震动
-        vibrateButton.GetComponent<UIButton>().normalSprite = (PlayerPrefs.GetFloat("Vibrate")) != 1 ? "on" : "off";
+        vibrateButton.GetComponent<UIButton>().normalSprite = PlayerPrefs.GetFloat("Vibrate") != 1 ? "on" : "off";
     }
 
     public void OpenSettingPanel()

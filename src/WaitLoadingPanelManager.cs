@@ -41,7 +41,7 @@ public class WaitLoadingPanelManager : MonoBehaviour
     {
         yield return new WaitForSeconds(5f);
         // Hides only if nothing hid the overlay during the wait.
-        if ((!isStop) && (panel.activeSelf))
+        if (!isStop && panel.activeSelf)
         {
             panel.SetActive(false);
         }
