@@ -62,7 +62,7 @@ public class ChoosePanelManager : MonoBehaviour {
         }
         // gameLevel 3, 2 and 1 stand for advanced, middle and primary; it must be set before the
         // scene load, since the level is read after the load.
-        Common.gameLevel = 3;
+        Common.gameLevel = (int)Common.GameLevel.Advanced;
         StartLoadingScene();
     }
 
@@ -78,7 +78,7 @@ public class ChoosePanelManager : MonoBehaviour {
             Debug.Log("金币不足，无法进入中级场");
             return;
         }
-        Common.gameLevel = 2;
+        Common.gameLevel = (int)Common.GameLevel.Middle;
         StartLoadingScene();
     }
 
@@ -90,7 +90,7 @@ public class ChoosePanelManager : MonoBehaviour {
             Debug.Log("金币不足，无法进入初级场");
             return;
         }
-        Common.gameLevel = 1;
+        Common.gameLevel = (int)Common.GameLevel.Primary;
         StartLoadingScene();
     }
 

@@ -117,17 +117,17 @@ public class CreatOrJoinRoomPanel : MonoBehaviour {
                 {
                     case 100:
                         RequirRoomType = Common.enterRoomChips_Primary;
-                        Common.gameLevel = 1;
+                        Common.gameLevel = (int)Common.GameLevel.Primary;
                         RequirRoomMax = Common.enterRoomChips_Middle;
                         break;
                     case 1000:
                         RequirRoomType = Common.enterRoomChips_Middle;
-                        Common.gameLevel = 2;
+                        Common.gameLevel = (int)Common.GameLevel.Middle;
                         RequirRoomMax = Common.enterRoomChips_Advanced;
                         break;
                     case 10000:
                         RequirRoomType = Common.enterRoomChips_Advanced;
-                        Common.gameLevel = 3;
+                        Common.gameLevel = (int)Common.GameLevel.Advanced;
                         RequirRoomMax = long.MaxValue;
                         break;
                     default:

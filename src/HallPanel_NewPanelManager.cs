@@ -327,7 +327,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
         }
         else
         {
-            Common.gameLevel = 3;
+            Common.gameLevel = (int)Common.GameLevel.Advanced;
             StartLoadingScene();
         }
     }
@@ -345,7 +345,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
         if (PlayerData.Instance.GoldNum >= Common.enterRoomChips_Middle &&
            PlayerData.Instance.GoldNum < Common.enterRoomChips_Advanced)
         {
-            Common.gameLevel = 2;
+            Common.gameLevel = (int)Common.GameLevel.Middle;
             StartLoadingScene();
         }
         else
@@ -363,7 +363,7 @@ public class HallPanel_NewPanelManager : MonoBehaviour
         if (PlayerData.Instance.GoldNum >= Common.enterRoomChips_Primary &&
           PlayerData.Instance.GoldNum < Common.enterRoomChips_Middle)
         {
-            Common.gameLevel = 1;
+            Common.gameLevel = (int)Common.GameLevel.Primary;
             StartLoadingScene();
         }
         else
