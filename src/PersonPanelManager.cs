@@ -139,10 +139,10 @@ public class PersonPanelManager : MonoBehaviour {
     void ChangeGenderOnClick(GameObject go){
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
         if(isGuestLogin){
-            if(PlayerData.Instance.PlayerSex == 1){
+            if(PlayerData.Instance.PlayerSex == (int)Common.PlaySex.Man){
                  manToggle.Set(true);
                  womanToggle.Set(false);
-            }else if(PlayerData.Instance.PlayerSex == 2){
+            }else if(PlayerData.Instance.PlayerSex == (int)Common.PlaySex.Woman){
                  manToggle.Set(false);
                  womanToggle.Set(true);
             } 
@@ -221,11 +221,11 @@ public class PersonPanelManager : MonoBehaviour {
         // the confirm box only shows a message and sends nothing.
         if(PlayerData.Instance.SexCnt<1){
             if(manToggle.value == true && womanToggle.value == false){
-                newGender = 1;
+                newGender = (int)Common.PlaySex.Man;
             }else if(manToggle.value == false && womanToggle.value == true){
-                newGender= 2;
+                newGender= (int)Common.PlaySex.Woman;
             }else{
-                 newGender = 1;
+                 newGender = (int)Common.PlaySex.Man;
             }
            tipsType = 2;
            tipsLabel.text = LanguageData.LanguageWorked["CHANGEGENDER_content"];
@@ -293,7 +293,7 @@ public class PersonPanelManager : MonoBehaviour {
     }
     public void UpdateSexImg(){
         // Any value other than 1 shows the woman icon.
-        if(PlayerData.Instance.PlayerSex == 1){
+        if(PlayerData.Instance.PlayerSex == (int)Common.PlaySex.Man){
             gender_Man.SetActive(true);
             gender_Woman.SetActive(false);
         }else {
