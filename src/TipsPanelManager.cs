@@ -151,7 +151,7 @@ public class TipsPanelManager : MonoBehaviour
         if (type == 1)
         {
             InviteInfo info = PlayerData.Instance.InviteMsgList[0];
-            int needChipsMin = 1000;
+            int needChipsMin = Common.enterRoomChips_Primary;
             long needChipsMax = Common.enterRoomChips_Middle;
             // baseGold 100, 1000 and 10000 select the primary, middle and advanced rooms; any
             // other value uses the primary minimum with the middle maximum as its cap.
