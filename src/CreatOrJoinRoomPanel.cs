@@ -109,31 +109,31 @@ public class CreatOrJoinRoomPanel : MonoBehaviour {
             // that case a non-blank password does nothing.
             if (psd.Trim() != string.Empty && roomid != 0)
             {
-                int RequirRoomType;
-                long RequirRoomMax;
+                int requiredMinChips;
+                long requiredMaxChips;
                 // The same chip range rules as room creation apply, keyed on the room's base bet;
                 // an unknown base bet silently cancels the join.
                 switch (baseChips)
                 {
                     case 100:
-                        RequirRoomType = Common.enterRoomChips_Primary;
+                        requiredMinChips = Common.enterRoomChips_Primary;
                         Common.gameLevel = (int)Common.GameLevel.Primary;
-                        RequirRoomMax = Common.enterRoomChips_Middle;
+                        requiredMaxChips = Common.enterRoomChips_Middle;
                         break;
                     case 1000:
-                        RequirRoomType = Common.enterRoomChips_Middle;
+                        requiredMinChips = Common.enterRoomChips_Middle;
                         Common.gameLevel = (int)Common.GameLevel.Middle;
-                        RequirRoomMax = Common.enterRoomChips_Advanced;
+                        requiredMaxChips = Common.enterRoomChips_Advanced;
                         break;
                     case 10000:
-                        RequirRoomType = Common.enterRoomChips_Advanced;
+                        requiredMinChips = Common.enterRoomChips_Advanced;
                         Common.gameLevel = (int)Common.GameLevel.Advanced;
-                        RequirRoomMax = long.MaxValue;
+                        requiredMaxChips = long.MaxValue;
                         break;
                     default:
                         return;
                 }
-                if (PlayerData.Instance.GoldNum < RequirRoomType || PlayerData.Instance.GoldNum >= RequirRoomMax)
+                if (PlayerData.Instance.GoldNum < requiredMinChips || PlayerData.Instance.GoldNum >= requiredMaxChips)
                 {
                     TipsPanelManager.Instance.OpenTipsPanel("Tips", "Your chips don't meet the requirements, can't enter the room", true);
                     return;
