@@ -38,9 +38,9 @@ public class RankPanelManager : MonoBehaviour {
 		redeemLabel = rankPanel.transform.FindChild ("RedeemCount").GetComponent<UILabel>();
 
 		playerLabel = rankPanel.transform.FindChild ("RankType/Scroll View/PlayerLabel").gameObject;
-		UIEventListener.Get (playerLabel).onClick += MoneyLabelOnClick;
+		UIEventListener.Get (playerLabel).onClick += PlayerLabelOnClick;
 		friendLabel = rankPanel.transform.FindChild ("RankType/Scroll View/FriendLabel").gameObject;
-		UIEventListener.Get (friendLabel).onClick += GetChipsLabelOnClick;
+		UIEventListener.Get (friendLabel).onClick += FriendLabelOnClick;
 		buttonShow = rankPanel.transform.FindChild ("RankType/Scroll View/ButtonShow").gameObject;
 
 		rankScrollView = rankPanel.transform.FindChild ("RankBox/Scroll View").GetComponent<UIScrollView> ();
@@ -57,7 +57,7 @@ public class RankPanelManager : MonoBehaviour {
 		UpdateChipsLabel ();
 		rankPanel.SetActive (true);
 		// Opening the panel always starts on the all-players tab and asks the server for it again.
-		MoneyLabelOnClick(playerLabel);
+		PlayerLabelOnClick(playerLabel);
     }
 
 	private void CloseRankPanel()
@@ -105,8 +105,8 @@ public class RankPanelManager : MonoBehaviour {
 		}	
 	}
 
-	//Money标签的按钮
-	private void MoneyLabelOnClick(GameObject go)
+	//Player标签的按钮
+	private void PlayerLabelOnClick(GameObject go)
 	{
 		AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
 		// Moves the highlight under the tab that was clicked.
@@ -117,8 +117,8 @@ public class RankPanelManager : MonoBehaviour {
 		WaitLoadingPanelManager.Instance.IsShowWaitLoadingPanel (true);
 	}
 
-	//GetChips标签的按钮
-	private void GetChipsLabelOnClick(GameObject go)
+	//Friend标签的按钮
+	private void FriendLabelOnClick(GameObject go)
 	{
 		AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
 		if (Common.logintype == Common.LoginType.FaceBook) 
@@ -179,7 +179,7 @@ public class RankPanelManager : MonoBehaviour {
 			return y.friendChips.CompareTo(x.friendChips);
 		});
 
-		List<Rank> list2 = new List<Rank>();
+		List<Rank> friendRanks = new List<Rank>();
 
 		for (int i = 0;i < list.Count;i++) 
 		{
@@ -189,7 +189,7 @@ public class RankPanelManager : MonoBehaviour {
 			// Ranks come from the sorted order, starting at 1; friends with equal chips get
 			// separate ranks.
 			rankInfo.rankNum = i+1;
-			list2.Add(rankInfo);
+			friendRanks.Add(rankInfo);
 		}
 
 		if (rankGrid.transform.childCount > 0) 
@@ -201,7 +201,7 @@ public class RankPanelManager : MonoBehaviour {
 			}			
 		}
 
-		if(list2.Count < 1)
+		if(friendRanks.Count < 1)
 		{
 			UpdateTipsLabel(true);
 			WaitLoadingPanelManager.Instance.IsShowWaitLoadingPanel (false);
@@ -212,11 +212,11 @@ public class RankPanelManager : MonoBehaviour {
 			UpdateTipsLabel(false);
 		}
 
-		for (int i = 0;i < list2.Count;i++) 
+		for (int i = 0;i < friendRanks.Count;i++) 
 		{
 			GameObject rankItem = NGUITools.AddChild(rankGrid.gameObject,rankItemPrafab);
 			rankItem.name = "rankItem_"+i;
-			rankItem.GetComponent<RankItem>().UpdateRankItemText(list2[i]);
+			rankItem.GetComponent<RankItem>().UpdateRankItemText(friendRanks[i]);
 			rankItem.transform.localScale = Vector3.one;
 		}
 
