@@ -21,11 +21,11 @@ public class EmailScrollViewControl : MonoBehaviour {
     /// Index of the first mail in the current page; it steps by 20 on each drag, is set to the
     /// first mail of each reply, and is reset to 0 by UpdateEmailList.
     /// </summary>
-    private int k;
+    private int pageStart;
     /// <summary>
-    /// Total mail count reported by the server, used to stop paging once k passes it.
+    /// Total mail count reported by the server, used to stop paging once pageStart passes it.
     /// </summary>
-    private int max;
+    private int mailTotal;
 
     void Awake()
     {
@@ -50,11 +50,12 @@ public class EmailScrollViewControl : MonoBehaviour {
         Vector3 offset = scrollView.panel.CalculateConstrainOffset(scrollView.bounds.min, scrollView.bounds.min);
         if (offset.y <= 1f)
         {
-            k = k + 20;
-            if (k <= max)
+            pageStart = pageStart + 20;
+            if (pageStart <= mailTotal)
             {
                 // PageNum is bumped before the request so the reply lands as the next page; with
-                // max 45, pages start at 20 and 40, and k reaching 60 stops the requests.
+                // mailTotal 45, pages start at 20 and 40, and pageStart reaching 60 stops the
+                // requests.
                 MessagePanelManager.Instance.PageNum = MessagePanelManager.Instance.PageNum + 1;
                 NetClient.Instance.SendGetMail(MessagePanelManager.Instance.PageNum, 1);
             }
@@ -63,14 +64,14 @@ public class EmailScrollViewControl : MonoBehaviour {
                 return;
             }
         }
-        FlushRank();
+        FlushGrid();
     }
 
-    private void GetInfo()
+    private void ShowPage()
     {
-        // Builds items only for indices k to k+19 that exist; stopping at the first missing index
-        // handles a short last page.
-        for (int i = k; i < k + 20; i++)
+        // Builds items only for indices pageStart to pageStart+19 that exist; stopping at the
+        // first missing index handles a short last page.
+        for (int i = pageStart; i < pageStart + 20; i++)
         {
             if (emailList.Count >= i + 1)
             {
@@ -89,7 +90,7 @@ public class EmailScrollViewControl : MonoBehaviour {
         grid.repositionNow = true;
     }
 
-    private void FlushRank()
+    private void FlushGrid()
     {
         grid.Reposition();
         NGUITools.SetDirty(grid);
@@ -97,25 +98,26 @@ public class EmailScrollViewControl : MonoBehaviour {
 
     public void UpdateEmailList()
     {
-        k = 0;
+        pageStart = 0;
         ClearEmailList();
     }
 
     /// <summary>
-    /// Appends rather than replaces, so earlier pages stay in emailList and k indexes into the
-    /// combined list.
+    /// Appends rather than replaces, so earlier pages stay in emailList and pageStart indexes into
+    /// the combined list.
     /// </summary>
     public void UpdateEmailListData(List<Mail> list, int maxCount)
     {
-        max = maxCount;
+        mailTotal = maxCount;
         Debug.Log("bbbbbbbbbbbbbbbb   " + list.Count + "ccccccccccccc    " + emailList.Count);
-        // The page drawn starts at the first mail this reply adds, however far k ran ahead of it.
-        k = emailList.Count;
+        // The page drawn starts at the first mail this reply adds, however far pageStart ran ahead
+        // of it.
+        pageStart = emailList.Count;
         foreach (Mail mail in list)
         {
             emailList.Add(mail);
         }
-        GetInfo();
+        ShowPage();
         // Hides the wait spinner shown for the page request once items are built.
         WaitLoadingPanelManager.Instance.IsShowWaitLoadingPanel(false);
     }
