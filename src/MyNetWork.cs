@@ -786,7 +786,7 @@ public class MyNetWork : NetBase
 
                     PlayerData.Instance.ExchangeList.Add(info);
                 }
-                RedeemHistoryScrollView.Instance.UpdateEmailListData(maxNum);
+                RedeemHistoryScrollView.Instance.UpdateHistoryListData(maxNum);
             }
             else
             {

@@ -13,7 +13,7 @@ public class RedeemHistoryScrollView : MonoBehaviour
 	GameObject historyItemPrefab;
 
 	//记录index下标
-	private int k;
+	private int pageStart;
 
 	List<RedeemHistory> historylList = new List<RedeemHistory>();
 	
@@ -41,7 +41,7 @@ public class RedeemHistoryScrollView : MonoBehaviour
 		scrollView.onDragFinished -= OnDragFinished;
 	}
 	
-	private int max;
+	private int historyTotal;
 
 	private void OnDragFinished()
 	{
@@ -52,11 +52,11 @@ public class RedeemHistoryScrollView : MonoBehaviour
 		if (constraint.y <= 1f) 
 		{
 
-			// k moves forward before the check, so once it passes the total count, further drags
-			// never send a request.
-			k += 30;
+			// pageStart moves forward before the check, so once it passes the total count, further
+			// drags never send a request.
+			pageStart += 30;
 
-			if(k > max)
+			if(pageStart > historyTotal)
 			{
 				return;
 			}
@@ -65,28 +65,28 @@ public class RedeemHistoryScrollView : MonoBehaviour
 			NetClient.Instance.SendC2SGetExchangeList(RedeemPanelManager.Instance.HistoryPageNum);
 		}
 
-		FlushRank ();
+		FlushGrid ();
 		
 
 	}
 
 	//添加新的item
-	public void UpdateEmailListData(int maxCount)
+	public void UpdateHistoryListData(int maxCount)
 	{
-		max = maxCount;
+		historyTotal = maxCount;
 
 		RedeemPanelManager.Instance.UpdateNoItemTips(false);
 		
 		// Each reply is added to the rows already held; drawing starts at the first row it adds, so
 		// a page asked for by a second drag before this reply is drawn by its own reply.
-		k = historylList.Count;
+		pageStart = historylList.Count;
 		foreach (RedeemHistory item in PlayerData.Instance.ExchangeList) 
 		{
 			historylList.Add (item);
 		}
 
-		// Draws at most 30 rows from index k and stops early when the list runs out.
-		for (int i = k; i < k+30; i++) 
+		// Draws at most 30 rows from index pageStart and stops early when the list runs out.
+		for (int i = pageStart; i < pageStart+30; i++) 
 		{
 			if (historylList.Count >= i + 1) 
 			{
@@ -106,7 +106,7 @@ public class RedeemHistoryScrollView : MonoBehaviour
 		WaitLoadingPanelManager.Instance.IsShowWaitLoadingPanel(false);
 	}
 	
-	private void FlushRank()
+	private void FlushGrid()
 	{
 		grid.Reposition ();
 		grid.repositionNow = true;
@@ -116,8 +116,8 @@ public class RedeemHistoryScrollView : MonoBehaviour
 	public void ClearItemList(GameObject prafab)
 	{
 		// Must be called, with the row prefab, before the first page arrives; it resets paging and
-		// supplies the prefab that UpdateEmailListData uses.
-		k = 0;
+		// supplies the prefab that UpdateHistoryListData uses.
+		pageStart = 0;
 		historylList.Clear ();
 
 		historyItemPrefab = prafab;
