@@ -55,7 +55,7 @@ public class SignInPanelManager : MonoBehaviour {
        signInPanel.SetActive(false);
     }
     //更新每天的奖励
-    public void UpDateDayReward(int num)
+    public void UpDateDayReward(int signedDays)
     {
         List<SignInfo> list = PlayerData.Instance.SignList;
         // Needs SignList to hold at least five entries; both forms of each day get the same gold
@@ -65,7 +65,7 @@ public class SignInPanelManager : MonoBehaviour {
             dayRewardGameObjects[i].GetComponent<DayRewardItem>().SetMoney(list[i].Gold);
             //给每天添加对应的金币
             dayRewardGameObjects[9 - i].GetComponent<DayRewardItem>().SetMoney(list[i].Gold);
-            if(i< num)
+            if(i< signedDays)
             {
                 dayRewardGameObjects[i].SetActive(false);
                 dayRewardGameObjects[9 - i].SetActive(true);
