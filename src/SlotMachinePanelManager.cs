@@ -184,7 +184,7 @@ public class SlotMachinePanelManager : MonoBehaviour
     /// Maps an index to the corner that closes its segment: 2 to 8 give 8, 9 to 12 give 12, 13 to
     /// 19 give 19, and everything else gives 1.
     /// </summary>
-    int disposeNum(int index)
+    int SegmentEndCorner(int index)
     {
         if (index > 1 && index <= 8)
         {
