@@ -53,7 +53,7 @@ public class FriendPanelManager : MonoBehaviour {
     /// Game ID of the profile on show; 0 means none, and both the add and delete requests are
     /// skipped then.
     /// </summary>
-    int addFriendID = 0;
+    int shownPlayerID = 0;
 
     //No Friends
     UILabel noFriendTips;
@@ -123,7 +123,7 @@ public class FriendPanelManager : MonoBehaviour {
     private void CloseFriendPanel(GameObject go)
     {
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
-        addFriendID = 0;
+        shownPlayerID = 0;
         searchName.value = string.Empty;
         friendPanel.SetActive(false);
     }
@@ -197,7 +197,7 @@ public class FriendPanelManager : MonoBehaviour {
         NetClient.Instance.GetFaceBookImage(data.gameID.ToString(), headImg);
         nameLabel.text = data.friendName;
         idLabel.text = "ID: " + data.gameID;
-        addFriendID = data.gameID;
+        shownPlayerID = data.gameID;
         chipsLabel.text = data.friendChips.ToString();
         cardLabel.text = data.coupon.ToString();
         int winCount = data.winnum;
@@ -246,9 +246,9 @@ public class FriendPanelManager : MonoBehaviour {
     private void AddFriendButtonOnClick(GameObject go)
     {
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
-        if (addFriendID != 0)
+        if (shownPlayerID != 0)
         {
-            NetClient.Instance.SendC2SAddFriend(addFriendID);
+            NetClient.Instance.SendC2SAddFriend(shownPlayerID);
 
             // Closes the profile at once without waiting for the server's reply.
             showPlayerPanel.SetActive(false);
@@ -266,9 +266,9 @@ public class FriendPanelManager : MonoBehaviour {
     private void SureDeleteButtonOnClick(GameObject go)
     {
         AudioSourceManager.Instance.PlayEffectSound("CommonConfirm");
-        if (addFriendID != 0)
+        if (shownPlayerID != 0)
         {
-            NetClient.Instance.SendC2SDelFriend(addFriendID);
+            NetClient.Instance.SendC2SDelFriend(shownPlayerID);
         }
         tipsLabel.text = string.Empty;
         confirmBox.SetActive(false);
