@@ -165,7 +165,7 @@ public class RedeemPanelManager : MonoBehaviour {
         CloseRedeemPanel();
     }
 
-    private void InitStorePanel()
+    private void InitRedeemPanel()
     {
         UpdateChipsNum();
     }
