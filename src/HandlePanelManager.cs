@@ -80,7 +80,7 @@ public class HandlePanelManager : MonoBehaviour {
     {
         // Leaving is sent only when roomState is not 2; in state 2 a tip is shown instead and the
         // menu stays open.
-        if (MyNetWork.roomState != 2)
+        if (MyNetWork.roomState != (int)TConst.RoomState.Wait)
         {
             NetClient.Instance.SendEixtRoomMsg(Common.gameLevel);
         }else{
@@ -91,11 +91,11 @@ public class HandlePanelManager : MonoBehaviour {
     void SwitchButtonOnClick(GameObject go)
     {
         
-        if (MyNetWork.roomState != 2)
+        if (MyNetWork.roomState != (int)TConst.RoomState.Wait)
         {
             // isChangeRoom is set before the request so the server reply can be matched to this
             // seat change.
-            Common.isChangeRoom = 1;
+            Common.isChangeRoom = TConst.ChangeRoomState.Change1;
             NetClient.Instance.SendC2SChangeSeats(PlayerData.Instance.GameID);
         }else{
             GameTipsPanelManager.Instance.OpenGameTipsPanel(LanguageData.LanguageWorked["GameTips_change_N"], "Tips");

@@ -36,7 +36,7 @@ public class LoginFBTipsPanelManager : MonoBehaviour {
 
     void LoginFBButtonOnClick(GameObject go)
     {
-        if (MyNetWork.roomState != 2)
+        if (MyNetWork.roomState != (int)TConst.RoomState.Wait)
         {
             // The flag is set before the exit request so the exit reply path knows to close back
             // to login.

@@ -566,7 +566,7 @@ public class ZhaJinHuaPanelManager : MonoBehaviour
 				// and a password are set.
 				if (Common.isChangeRoom == 0) { //常规进入场次的加载
 						NetClient.Instance.SendEnterRoomMsg (Common.gameLevel);
-				} else if (Common.isChangeRoom == 2) {//点击自动进入场次或者游戏大厅进入场次
+				} else if (Common.isChangeRoom == TConst.ChangeRoomState.Change2) {//点击自动进入场次或者游戏大厅进入场次
 						Common.isChangeRoom = 0;
 				} else if (Common.isChangeRoom == 3) {//点击好友邀请列表
 						Common.isChangeRoom = 0;
