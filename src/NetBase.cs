@@ -207,8 +207,14 @@ public class NetBase
         }
 
         //begin another receiving
-        mSocket.BeginReceive(mRecvBuffer, mRecvOffset, mRecvBuffer.Length - mRecvOffset, 0,
-            new System.AsyncCallback(ReadCallback), this);
+        // CloseSocket may run on the main thread while this one reads; the closed socket then
+        // refuses the next receive, and the read loop ends here as it does at EndReceive.
+        try
+        {
+            mSocket.BeginReceive(mRecvBuffer, mRecvOffset, mRecvBuffer.Length - mRecvOffset, 0,
+                new System.AsyncCallback(ReadCallback), this);
+        }
+        catch (ObjectDisposedException) { }
     }
 
     public virtual void OnResponseHandle(string sProName, SpObject args)

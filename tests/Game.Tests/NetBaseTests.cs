@@ -66,6 +66,24 @@ public class NetBaseTests : IDisposable
         Assert.False(peer.IsConnected());
     }
 
+    [Fact]
+    public void ClosingWhileFramesArriveEndsThatReadLoopAndTheProgramGoesOn()
+    {
+        byte[] burst = Enumerable.Repeat(Notify("news"), 100).SelectMany(frame => frame).ToArray();
+        for (int i = 0; i < 200; i++)
+        {
+            Peer other = new Peer(((IPEndPoint)listener.LocalEndpoint).Port);
+            using (Socket side = listener.AcceptSocket())
+            {
+                side.Send(burst);
+                Thread.Sleep(i % 3);
+                other.CloseSocket();
+            }
+        }
+        socket.Send(Notify("after"));
+        Assert.Equal("after", peer.Expect("S2CNotify")["val"].AsString());
+    }
+
     string Schema(string name)
     {
         return (string)typeof(NetBase).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(peer);
